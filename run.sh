@@ -1,16 +1,47 @@
 #!/bin/bash
-# The project's commands.  ./run.sh test   builds everything and runs all tests.
+# The project's commands (see README.md):
+#   ./run.sh test    builds everything and runs all tests
 set -e
 ROOT=$(cd "$(dirname "$0")" && pwd)
+RUN=$ROOT/.run
 NUNIT=~/.nuget/packages/nunit.consolerunner/3.16.3/tools/nunit3-console.exe
+SQLSERVER=$ROOT/stubs/SqlServer
+mkdir -p "$RUN"
 
-build() {
-	dotnet build "$ROOT/tests/Hr.Tests/Hr.Tests.csproj" -nologo -v q
+setting() { grep -o "\"$2\": *[0-9]*" "$1" | grep -o '[0-9]*$'; }
+
+wait_port() {
+	for i in $(seq 100); do
+		(exec 3<>"/dev/tcp/127.0.0.1/$1") 2>/dev/null && return 0
+		sleep 0.3
+	done
+	echo "nothing listens on port $1" >&2; return 1
+}
+
+stop() {
+	[ -f "$RUN/$1.pid" ] && kill "$(cat "$RUN/$1.pid")" 2>/dev/null || true
+	rm -f "$RUN/$1.pid"
+}
+
+# PostgreSQL and the SQL Server stand-in, which creates its catalogs' databases when missing.
+start_db() {
+	pg_ctlcluster 15 main start 2>/dev/null || true
+	su postgres -c "psql -tAc \"select 1 from pg_roles where rolname='hr'\"" | grep -q 1 ||
+		su postgres -c "psql -qc \"create role hr login createdb password 'hr'\""
+	dotnet build "$SQLSERVER/SqlServer.csproj" -nologo -v q
+	stop sqlserver
+	dotnet "$SQLSERVER/bin/Debug/net10.0/SqlServer.dll" "$SQLSERVER/settings.json" > "$RUN/sqlserver.log" 2>&1 &
+	echo $! > "$RUN/sqlserver.pid"
+	wait_port "$(setting "$SQLSERVER/settings.json" Port)"
 }
 
 case "$1" in
 test)
-	build
+	dotnet build "$ROOT/tests/Hr.Tests/Hr.Tests.csproj" -nologo -v q
+	trap 'stop sqlserver' EXIT
+	pg_ctlcluster 15 main start 2>/dev/null || true
+	for db in hrweb; do su postgres -c "dropdb --if-exists $db"; done
+	start_db
 	mono "$NUNIT" "$ROOT/tests/Hr.Tests/bin/Debug/net48/Hr.Tests.dll" --noresult --workers=1
 	;;
 *)

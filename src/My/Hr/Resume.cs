@@ -125,12 +125,15 @@ public class Resume:Base
 				string inList = "";
 				for (int i = 0; i < ids.Length; i++)
 				{
+					// The grid's list ends with "','", which leaves an empty last entry.
+					if (ids[i].Trim(new char[] {' ', '\''}) == "")
+						continue;
 					string paramName = "@personID" + i.ToString();
 					cmd.Parameters.Add(new SqlParameter(paramName, SqlDbType.Int));
 					// A non-numeric entry makes Int32.Parse throw before any delete runs, so the
 					// whole group is left untouched.
 					cmd.Parameters[paramName].Value = Int32.Parse(ids[i].Trim(new char[] {' ', '\''}));
-					inList += (i > 0 ? "," : "") + paramName;
+					inList += (inList != "" ? "," : "") + paramName;
 				}
 				// Each id gets its own parameter, so the IN list is built only from parameter
 				// names, never from input text.
