@@ -69,7 +69,7 @@ namespace Hr
 					if(pos>=0)
 						type=FileName.Substring(pos);
 					name=DateTime.Now.DayOfYear.ToString()+myFile.PostedFile.ContentLength.ToString();
-					myFile.PostedFile.SaveAs(Server.MapPath("\\asp\\upload\\"+name+type));
+					myFile.PostedFile.SaveAs(Server.MapPath("/asp/upload/"+name+type));
 				}
 			}
 
