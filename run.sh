@@ -2,6 +2,7 @@
 # The project's commands (see README.md):
 #   ./run.sh test    builds everything and runs all tests
 #   ./run.sh web     starts the job site
+#   ./run.sh SomeSchedules | CardResults | SomeSalaries   opens that HR screen
 set -e
 ROOT=$(cd "$(dirname "$0")" && pwd)
 RUN=$ROOT/.run
@@ -52,15 +53,28 @@ start_web() {
 	SITE=http://127.0.0.1:$WEB/asp/Login.aspx
 }
 
+# An X display for the HR screens: the user's, else Xvfb :99.
+start_x() {
+	[ -n "$DISPLAY" ] && return 0
+	export DISPLAY=:99
+	if [ ! -e /tmp/.X11-unix/X99 ]; then
+		Xvfb :99 -screen 0 1024x768x24 > "$RUN/xvfb.log" 2>&1 &
+		echo $! > "$RUN/xvfb.pid"
+		sleep 1
+	fi
+}
+
 case "$1" in
 test)
 	dotnet build "$ROOT/tests/Hr.Tests/Hr.Tests.csproj" -nologo -v q
-	trap 'stop sqlserver; stop fastcgi; stop nginx' EXIT
+	trap 'stop sqlserver; stop fastcgi; stop nginx; stop xvfb' EXIT
 	pg_ctlcluster 15 main start 2>/dev/null || true
-	for db in hrweb; do su postgres -c "dropdb --if-exists $db"; done
+	stop sqlserver
+	for db in hrweb hrdesk; do su postgres -c "dropdb --if-exists $db"; done
 	start_db
 	start_web
 	curl -s -o /dev/null "$SITE"
+	start_x
 	mono "$NUNIT" "$ROOT/tests/Hr.Tests/bin/Debug/net48/Hr.Tests.dll" --noresult --workers=1
 	;;
 web)
@@ -70,7 +84,14 @@ web)
 	echo "The job site: $SITE (Ctrl-C stops it)"
 	wait
 	;;
+SomeSchedules|CardResults|SomeSalaries)
+	trap 'stop sqlserver; stop xvfb' EXIT
+	dotnet build "$ROOT/src/Desktop/HR.Desktop.csproj" -nologo -v q
+	start_db
+	start_x
+	mono "$ROOT/src/Desktop/bin/Debug/net48/HR.Desktop.exe" "$1"
+	;;
 *)
-	echo "usage: $0 test|web" >&2; exit 2
+	echo "usage: $0 test|web|SomeSchedules|CardResults|SomeSalaries" >&2; exit 2
 	;;
 esac

@@ -8,9 +8,6 @@ namespace HR
     using DevExpress.XtraEditors;
     using DevExpress.XtraEditors.Controls;
     using DevExpress.XtraEditors.Repository;
-    using DevExpress.XtraGrid;
-    using DevExpress.XtraGrid.Columns;
-    using DevExpress.XtraGrid.Views;
     using Microsoft.VisualBasic;
     using SystemFramework;
     using System.Windows.Forms;

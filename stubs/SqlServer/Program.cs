@@ -62,12 +62,23 @@ static class Program
 			if ((long)check.ExecuteScalar() > 0) return;
 			new NpgsqlCommand("CREATE DATABASE " + catalog.ToLowerInvariant(), admin).ExecuteNonQuery();
 		}
-		using var db = Open(catalog);
-		new NpgsqlCommand(TSql.Prelude, db).ExecuteNonQuery();
-		foreach (var script in scripts)
-			foreach (var batch in TSql.Batches(File.ReadAllText(script)))
-				foreach (var st in TSql.Translate(batch, _ => false))
-					new NpgsqlCommand(st.Sql, db).ExecuteNonQuery();
+		string sql = TSql.Prelude;
+		try
+		{
+			using var db = Open(catalog);
+			new NpgsqlCommand(sql, db).ExecuteNonQuery();
+			foreach (var script in scripts)
+				foreach (var batch in TSql.Batches(File.ReadAllText(script)))
+					foreach (var st in TSql.Translate(batch, _ => false))
+						new NpgsqlCommand(sql = st.Sql, db).ExecuteNonQuery();
+		}
+		catch (PostgresException e)
+		{
+			NpgsqlConnection.ClearAllPools();
+			using var admin = Open("postgres");
+			new NpgsqlCommand("DROP DATABASE " + catalog.ToLowerInvariant(), admin).ExecuteNonQuery();
+			throw new Exception(e.MessageText + " in: " + sql, e);
+		}
 		Console.WriteLine("Created database " + catalog);
 	}
 }
