@@ -120,7 +120,10 @@ class Session
 				Send(w.ToArray());
 			}
 		}
-		catch (Exception e) when (e is IOException or SocketException or EndOfStreamException) { }
+		catch (Exception e)
+		{
+			if (e is not (IOException or SocketException or EndOfStreamException)) Console.Error.WriteLine(e);
+		}
 		finally
 		{
 			pg?.Dispose();

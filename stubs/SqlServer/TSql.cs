@@ -70,6 +70,9 @@ static class TSql
 			else if (char.IsDigit(c) || (c == '.' && i + 1 < n && char.IsDigit(sql[i + 1])))
 			{
 				while (i < n && (char.IsDigit(sql[i]) || sql[i] == '.')) i++;
+				// A float as .NET prints it: 1E-05.
+				if (i + 1 < n && (sql[i] == 'E' || sql[i] == 'e') && (char.IsDigit(sql[i + 1]) || "+-".IndexOf(sql[i + 1]) >= 0))
+					for (i += 2; i < n && char.IsDigit(sql[i]); i++) { }
 				list.Add(new Tok(K.Num, sql.Substring(s, i - s)));
 			}
 			else
