@@ -17,17 +17,27 @@ namespace DevExpress.XtraEditors
 
 		public event ButtonPressedEventHandler ButtonClick;
 
+		// The button stands beside the text box, over its right end (Mono's text box paints over
+		// controls inside it).
 		public ButtonEdit()
 		{
-			button.Dock = DockStyle.Right;
-			button.Width = 20;
+			button.Text = "...";
+			button.TabStop = false;
 			button.Cursor = Cursors.Default;
 			button.Click += delegate
 			{
 				if (ButtonClick != null && properties.Buttons.Count > 0)
 					ButtonClick(this, new ButtonPressedEventArgs(properties.Buttons[0]));
 			};
-			Controls.Add(button);
+			ParentChanged += delegate { if (Parent != null) Parent.Controls.Add(button); Place(); };
+			LocationChanged += delegate { Place(); };
+			SizeChanged += delegate { Place(); };
+		}
+
+		void Place()
+		{
+			button.SetBounds(Right - 20, Top, 20, Height);
+			button.BringToFront();
 		}
 
 		protected override void OnHandleCreated(EventArgs e)

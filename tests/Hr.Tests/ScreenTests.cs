@@ -89,10 +89,12 @@ namespace Hr.Tests
 			};
 		}
 
-		// Clicks the editor's own button.
+		// Clicks the editor's own button, which stands over its right end.
 		static void ClickEditor(ButtonEdit editor, Action<Form> pick)
 		{
-			Answer(() => ((Button)editor.Controls[0]).PerformClick(), pick);
+			foreach (Control c in editor.Parent.Controls)
+				if (c is Button && c.Bounds.IntersectsWith(editor.Bounds))
+					Answer(() => ((Button)c).PerformClick(), pick);
 		}
 
 		// Types into an editor and leaves it, so that its Validating runs.
