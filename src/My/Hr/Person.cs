@@ -82,32 +82,20 @@ namespace My.Hr
 		/// <param name="names">如 "a','b','"（从表格收集的用户名），每项去掉空格和引号</param>
 		public static void DeleteGroup(string names)
 		{
-			SqlConnection conn = new SqlConnection(strConn);
-			SqlCommand cmd = new SqlCommand();
-			cmd.Connection = conn;
 			try
 			{
 				string[] items = names.Split(',');
 				string inList = "";
 				for (int i = 0; i < items.Length; i++)
 				{
-					string paramName = "@name" + i.ToString();
-					cmd.Parameters.Add(new SqlParameter(paramName, SqlDbType.NVarChar, 50));
-					cmd.Parameters[paramName].Value = items[i].Trim().Trim('\'');
-					inList += (i > 0 ? "," : "") + paramName;
+					items[i] = items[i].Trim().Trim('\'');
+					inList += (i > 0 ? "," : "") + "@p" + i.ToString();
 				}
-				cmd.CommandText = "Delete From person Where Name in (" + inList + ")";
-				conn.Open();
-				cmd.ExecuteNonQuery();
+				Execute("Delete From person Where Name in (" + inList + ")", items);
 			}
 			catch
 			{
 				throw new Exception("Delete user FAILED！");
-			}
-			finally
-			{
-				cmd.Dispose();
-				conn.Close();
 			}
 		}
 		/// <summary>
