@@ -242,19 +242,10 @@ class Session
 			r.ReadByte();
 			args.Add((name, Param.Read(r)));
 		}
-		var pars = new List<NpgsqlParameter>();
-		string sql;
-		if (proc == "#10" || proc.Equals("sp_executesql", StringComparison.OrdinalIgnoreCase))
-		{
-			sql = (string)args[0].Item2;
-			foreach (var (name, value) in args.Skip(2)) pars.Add(Param.Pg(name.TrimStart('@'), value));
-		}
-		else
-		{
-			sql = "EXEC " + proc;
-			foreach (var (name, value) in args) pars.Add(Param.Pg(name.TrimStart('@'), value));
-		}
-		Execute(sql, pars, w, 0xFF);
+		// sp_executesql: the statement, the parameters' declarations, then the parameters.
+		bool text = proc == "#10" || proc.Equals("sp_executesql", StringComparison.OrdinalIgnoreCase);
+		var pars = args.Skip(text ? 2 : 0).Select(a => Param.Pg(a.Item1.TrimStart('@'), a.Item2)).ToList();
+		Execute(text ? (string)args[0].Item2 : proc, pars, w, 0xFF, !text);
 		if (!w.Failed)
 		{
 			w.Byte(0x79);
@@ -263,19 +254,17 @@ class Session
 		w.Done(0xFE, (ushort)(w.Failed ? 0x02 : 0), 0, 0);
 	}
 
-	// Runs each statement of a batch; done is DONE (0xFD) for a batch, DONEINPROC (0xFF) in an RPC.
-	void Execute(string sql, List<NpgsqlParameter> pars, Tokens w, byte done)
+	// Runs each statement of a batch, or calls the procedure sql names; done is DONE (0xFD) for a
+	// batch, DONEINPROC (0xFF) in an RPC.
+	void Execute(string sql, List<NpgsqlParameter> pars, Tokens w, byte done, bool call = false)
 	{
 		try
 		{
-			List<Statement> statements;
-			var exec = TSql.Tokenize(sql);
-			if (exec.Count > 1 && (exec[0].Is("exec") || exec[0].Is("execute")))
-				statements = new List<Statement> { new Statement { Sql = "CALL " + exec[1].Text + " (" +
-					string.Join(", ", pars.Select(p => "p_" + p.ParameterName + " => @" + p.ParameterName)) + ")" } };
-			else
-				statements = TSql.Translate(sql, Numeric);
-			var names = exec.Where(t => t.Kind == K.Word).Select(t => TSql.Last(t.Text))
+			var statements = call
+				? new List<Statement> { new Statement { Sql = "CALL " + sql + " (" +
+					string.Join(", ", pars.Select(p => "p_" + p.ParameterName + " => @" + p.ParameterName)) + ")" } }
+				: TSql.Translate(sql, Numeric);
+			var names = TSql.Tokenize(sql).Where(t => t.Kind == K.Word).Select(t => TSql.Last(t.Text))
 				.GroupBy(n => n.ToLowerInvariant()).ToDictionary(g => g.Key, g => g.First());
 			if (statements.Count == 0) w.Done(done, 0, 0, 0);
 			for (int i = 0; i < statements.Count; i++)
