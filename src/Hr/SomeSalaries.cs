@@ -815,7 +815,7 @@ namespace HR
 			_ds=_db.GetCachedDataset(_sql);
 			if (_ds==null || _ds.Tables[0].Rows.Count==0)
 			{
-				return;
+				this.txtNoDuty.Text="";
 			}
 			else
 			{
@@ -838,7 +838,7 @@ namespace HR
 			_ds=_db.GetCachedDataset(_sql);
 			if (_ds==null || _ds.Tables[0].Rows.Count==0)
 			{
-				return;
+				this.txtNoSalary.Text="";
 			}
 			else
 			{

@@ -302,6 +302,11 @@ namespace Hr.Tests
 				"PrixTotal", "SalaryAddTotal", "SalaryMinus1", "SalaryMinus2", "SalaryMinus3", "ForFeitTotal", "SalaryMinusTotal" };
 			for (int i = 0; i < 4; i++)
 				Assert.AreEqual(expected[i], string.Join(" ", Array.ConvertAll(columns, c => N(s.Rows[i][c]))));
+			// Everyone in E206..E206 has attendance: the check still goes on to the no-salary list.
+			Find<TextBox>(form, "txtEmpNOF").Text = "E206";
+			Click(form, "btnCheck");
+			Assert.AreEqual("", Find<TextBox>(form, "txtNoDuty").Text);
+			Assert.AreEqual("总数:1;编号:E206", Find<TextBox>(form, "txtNoSalary").Text);
 			form.Close();
 		}
 	}
