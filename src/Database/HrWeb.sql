@@ -1,14 +1,14 @@
 -- The job site's database (catalog HrWeb): tables, the view and the procedures of src/My.
 CREATE TABLE company (
 	companyID int IDENTITY(1,1) PRIMARY KEY,
-	Name nvarchar(50) NOT NULL,
+	Name nvarchar(50) NOT NULL UNIQUE,
 	Password varchar(100) NULL,
 	Mail nvarchar(50) NULL
 )
 GO
 CREATE TABLE person (
 	personID int IDENTITY(1,1) PRIMARY KEY,
-	Name nvarchar(50) NOT NULL,
+	Name nvarchar(50) NOT NULL UNIQUE,
 	Password varchar(100) NULL,
 	Mail nvarchar(50) NULL
 )

@@ -148,9 +148,9 @@ namespace My
 
         public SqlDataReader GetNewsByHits()
         {
+            SqlConnection myDbConnection = new SqlConnection(strConn);
             try
             {
-                SqlConnection myDbConnection = new SqlConnection(strConn);
                 //从news表中获得点击率最高的10条新闻的id,title,摘要和图片
                 string strSQL = "select top 10 id,title,descr='&nbsp;&nbsp;'+SUBSTRING(content,0,100)+'......',image=case when(not picture is null) then ' <img src=upload/'+picture+' Border=1 width=70 height=100>' else ' <img src=img/pic.jpg border=1 width=70 height=100>' end from news order by hits DESC";
                 SqlCommand myComm = new SqlCommand(strSQL, myDbConnection);
@@ -162,6 +162,7 @@ namespace My
             }
             catch (SqlException e)
             {
+                myDbConnection.Close();
                 throw new Exception(e.Message);
             }
 

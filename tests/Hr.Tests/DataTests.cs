@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Data;
+using System.Threading;
 using My;
 using My.Hr;
 using My.Hr.DbBase;
@@ -55,6 +57,20 @@ namespace Hr.Tests
 			Assert.AreEqual("a@b.c", c.Mail);
 			// Add also creates the company's posting row.
 			Assert.AreEqual(DBNull.Value, new GiveJobInfo().GetMyBaseInfo(c.ID)["companyName"]);
+
+			// Companies registering at the same time each get a posting row of their own.
+			var threads = new List<Thread>();
+			var names = new List<string>();
+			for (int i = 0; i < 8; i++)
+			{
+				string together = Unique("Together");
+				names.Add(together);
+				threads.Add(new Thread(() => Company.Add(together, "pw", "m")));
+			}
+			threads.ForEach(t => t.Start());
+			threads.ForEach(t => t.Join());
+			foreach (string together in names)
+				Assert.AreEqual(1, Base.ExecuteSql4Value("Select Count(*) From giveJobInfo Where companyID=" + CompanyId(together)), together);
 		}
 
 		[Test]

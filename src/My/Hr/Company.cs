@@ -36,7 +36,7 @@ namespace My.Hr
         public void Add()
         {
             // A duplicate name is refused before anything is written. IsExist treats any failure
-            // of its query as "not registered".
+            // of its query as "not registered"; the table's unique Name then refuses the insert.
             if (IsExist())
                 throw new Exception("This name was registered!");
             int id;
@@ -56,9 +56,8 @@ namespace My.Hr
             }            
             #endregion
             #region get Id
-            // The new id is taken as the highest companyID in the table, which is expected to be
-            // the row inserted just above.
-            strSQL ="Select Max(companyID) From company";
+            // The new id is that of the row inserted just above, found by its unique Name.
+            strSQL ="Select companyID From company Where Name='" + Escape(Name) + "'";
             try
             {
                 id = ExecuteSql4Value(strSQL);               
@@ -102,7 +101,7 @@ namespace My.Hr
             }
             #endregion
             #region get Id
-            strSQL = "Select Max(companyID) From company";
+            strSQL = "Select companyID From company Where Name='" + Escape(name) + "'";
             try
             {
                 id = ExecuteSql4Value(strSQL);

@@ -28,7 +28,7 @@ namespace My.Hr
 			try
 			{
 				Execute("Insert into person (Name,Password,Mail) Values(@p0,@p1,@p2)", name, Functions.Encrypt(password, 1), mail);
-				int id = Convert.ToInt32(Execute("Select Max(personID) From person"));
+				int id = Convert.ToInt32(Execute("Select personID From person Where Name=@p0", name));
 				Execute("Insert into getJobInfo (personID) Values(@p0)", id);
 			}
 			catch

@@ -12,6 +12,8 @@ namespace My.Hr.DbBase
 	public class Base
 	{
 		public static string strConn = ConfigurationSettings.AppSettings["ConnectionString"];
+		// 每个线程（请求）各有一份，同时到达的请求不会执行彼此的语句
+		[ThreadStatic]
 		public static string strSQL;
 		string m_Name;
 		int m_ID;
