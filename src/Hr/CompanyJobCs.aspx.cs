@@ -32,7 +32,14 @@ namespace Hr
 		{
 			if(!this.Page.IsPostBack)
 			{
-				ShowInfo();
+				try
+				{
+					ShowInfo();
+				}
+				catch
+				{
+					Response.Redirect("Error.aspx");
+				}
 			}
 		}
 

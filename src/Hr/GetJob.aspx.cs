@@ -61,7 +61,7 @@ namespace Hr
 
 		private void Bind()
 		{
-			DataSet myDataSet=My.GetJobInfo.GetGetJobInfo();
+			DataSet myDataSet=ViewState["Search"]==null?My.GetJobInfo.GetGetJobInfo():My.GetJobInfo.SearchPersonInfo((string)ViewState["Search"]);
 			DataGrid1.DataSource=myDataSet.Tables[0].DefaultView;
 			DataGrid1.DataBind();
 
@@ -77,6 +77,9 @@ namespace Hr
 		private void bt_Click(object sender, System.EventArgs e)
 		{
 
+			// 翻页时Bind沿用这次搜索的条件，新的结果从第一页显示
+			ViewState["Search"]=tb_Search.Text.Trim();
+			DataGrid1.CurrentPageIndex=0;
 			DataSet myDataSet=My.GetJobInfo.SearchPersonInfo(tb_Search.Text.Trim());
 			DataGrid1.DataSource=myDataSet.Tables[0].DefaultView;
 			DataGrid1.DataBind();

@@ -62,7 +62,7 @@ namespace Hr
 		
 		private void Bind()
 		{
-			DataSet ds=My.GiveJobInfo.GetGiveJobInfo();
+			DataSet ds=ViewState["Search"]==null?My.GiveJobInfo.GetGiveJobInfo():My.GiveJobInfo.SearchCompanyInfo((string)ViewState["Search"]);
 			DataGrid1.DataSource=ds.Tables[0].DefaultView;
 			DataGrid1.DataBind();
 		}
@@ -76,6 +76,9 @@ namespace Hr
 
 		private void bt_Click(object sender, System.EventArgs e)
 		{
+			// 翻页时Bind沿用这次搜索的条件，新的结果从第一页显示
+			ViewState["Search"]=tb_Search.Text.Trim();
+			DataGrid1.CurrentPageIndex=0;
 			DataSet ds=My.GiveJobInfo.SearchCompanyInfo(tb_Search.Text.Trim());
 			DataGrid1.DataSource=ds.Tables[0].DefaultView;
 			DataGrid1.DataBind();

@@ -31,7 +31,14 @@ namespace Hr
 		{
 			if(!this.Page.IsPostBack)
 			{
-        ShowInfo();
+				try
+				{
+					ShowInfo();
+				}
+				catch
+				{
+					Response.Redirect("Error.aspx");
+				}
 			}
 		}
 

@@ -85,21 +85,21 @@ namespace Hr
 		{
 			My.GetJobInfo GJinfo=new My.GetJobInfo();
 			
-			DataRow mybase2=myInfo.GetMyBaseInfo(int.Parse(ViewState["companyID"].ToString()));
-			DataRow mycareer2=myInfo.GetMyCareer(int.Parse(ViewState["companyID"].ToString()));
-			DataRow mybase=GJinfo.GetMyBaseInfo(int.Parse(Session["UserId"].ToString()));
-			DataRow mycareer=GJinfo.GetMyCareer(int.Parse(Session["UserId"].ToString()));
-
-			ArrayList ar=new ArrayList();
-			ar.Add(int.Parse(Session["UserId"].ToString()));
-			ar.Add(int.Parse(ViewState["companyID"].ToString()));
-			ar.Add(mybase["name"].ToString());
-			ar.Add(mybase2["CompanyName"].ToString());
-			ar.Add(mycareer2["workPosition"].ToString());
-			ar.Add(mycareer["workPosition"].ToString());
-			
 			try
 			{
+				DataRow mybase2=myInfo.GetMyBaseInfo(int.Parse(ViewState["companyID"].ToString()));
+				DataRow mycareer2=myInfo.GetMyCareer(int.Parse(ViewState["companyID"].ToString()));
+				DataRow mybase=GJinfo.GetMyBaseInfo(int.Parse(Session["UserId"].ToString()));
+				DataRow mycareer=GJinfo.GetMyCareer(int.Parse(Session["UserId"].ToString()));
+
+				ArrayList ar=new ArrayList();
+				ar.Add(int.Parse(Session["UserId"].ToString()));
+				ar.Add(int.Parse(ViewState["companyID"].ToString()));
+				ar.Add(mybase["name"].ToString());
+				ar.Add(mybase2["CompanyName"].ToString());
+				ar.Add(mycareer2["workPosition"].ToString());
+				ar.Add(mycareer["workPosition"].ToString());
+			
 				My.Hr.Resume.Add(ar);
 				tb_Replay.Text="Success!!";
 			}

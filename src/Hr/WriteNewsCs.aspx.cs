@@ -68,7 +68,11 @@ namespace Hr
 					int pos=FileName.LastIndexOf(".");
 					if(pos>=0)
 						type=FileName.Substring(pos);
-					name=DateTime.Now.DayOfYear.ToString()+myFile.PostedFile.ContentLength.ToString();
+					// 只保存图片：upload目录由网站直接提供，其他扩展名的文件不写入
+					if(Array.IndexOf(new string[]{".jpg",".jpeg",".gif",".png",".bmp"},type.ToLower())<0)
+						Response.Redirect("Error.aspx");
+					// 加上GUID，同一天上传的同样大小的文件不会互相覆盖
+					name=DateTime.Now.DayOfYear.ToString()+myFile.PostedFile.ContentLength.ToString()+Guid.NewGuid().ToString("N");
 					myFile.PostedFile.SaveAs(Server.MapPath("/asp/upload/"+name+type));
 				}
 			}

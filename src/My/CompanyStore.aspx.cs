@@ -24,9 +24,9 @@ namespace My
 			// 在此处放置用户代码以初始化页面
 			if (!IsPostBack)
 			{
-				Label1.Text=Session["UserName"].ToString();
 				try
 				{
+					Label1.Text=Session["UserName"].ToString();
 					if (Session["UserName"].ToString() != "")
 						Bind();
 				}

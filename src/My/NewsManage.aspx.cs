@@ -24,9 +24,8 @@ namespace My
 		{
 			if(!IsPostBack)
 			{
-        Label1.Text=Session["UserName"].ToString();
-        
         try {
+          Label1.Text=Session["UserName"].ToString();
           if (Session["UserName"].ToString()!="" && My.Hr.Person.IsSupervisor(Session["UserName"].ToString()))
            	Bind();
         }

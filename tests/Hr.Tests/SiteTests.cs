@@ -144,8 +144,11 @@ namespace Hr.Tests
 		public void SeekersAndCompaniesAreListedAndSearched()
 		{
 			var visitor = new Browser();
-			visitor.Get("GiveJob.aspx");
-			StringAssert.EndsWith("Error.aspx", visitor.Url);
+			foreach (string page in new string[] { "GiveJob.aspx", "NewsManage.aspx", "CompanyStore.aspx" })
+			{
+				visitor.Get(page);
+				StringAssert.EndsWith("Error.aspx", visitor.Url, page);
+			}
 
 			string city = Unique("Town");
 			Browser seeker = Register("Person", Unique("Lister"));
@@ -166,6 +169,34 @@ namespace Hr.Tests
 			seeker.Click("button_Search", Fields("tb_Search", city));
 			Assert.AreEqual(1, Regex.Matches(seeker.Html, "ShowCompany.aspx\\?companyID=\\d+").Count);
 			StringAssert.Contains("名企" + city, seeker.Html);
+
+			// Eleven more of each in a town of their own.
+			string town = Unique("Town");
+			for (int i = 0; i < 11; i++)
+			{
+				string name = Unique("Many");
+				My.Hr.Person.Add(name, "pw", "m");
+				My.Hr.Company.Add(name, "pw", "m");
+				var person = new My.Hr.Person { Name = name, Password = "pw" };
+				person.Login();
+				new My.GetJobInfo().UpdateMyCareer(new System.Collections.ArrayList { person.ID, "t", "p", town, "w", "o", DateTime.Now, 0 });
+				var company = new My.Hr.Company { Name = name };
+				company.GetUserInfo();
+				new My.GiveJobInfo().UpdateMyCareer(new System.Collections.ArrayList { company.ID, "p", "1", town, "d", "r", DateTime.Now, 0 });
+			}
+			foreach (string page in new string[] { "GetJob.aspx", "GiveJob.aspx" })
+			{
+				// A search made on the whole list's second page shows its one match.
+				seeker.Get(page);
+				PageTo(seeker, "<td>11</td>");
+				seeker.Click("button_Search", Fields("tb_Search", city));
+				Assert.AreEqual(1, Regex.Matches(seeker.Html, "Show\\w+.aspx\\?\\w+ID=\\d+").Count, page);
+				// The search's own second page holds its eleventh match.
+				seeker.Click("button_Search", Fields("tb_Search", town));
+				PageTo(seeker, "<td>11</td>");
+				Assert.AreEqual(1, Regex.Matches(seeker.Html, "Show\\w+.aspx\\?\\w+ID=\\d+").Count, page);
+				StringAssert.Contains(town, seeker.Html, page);
+			}
 		}
 
 		[Test]
@@ -248,13 +279,22 @@ namespace Hr.Tests
 			Assert.AreEqual(DBNull.Value, news.GetNewsPicture(plainId)[0]["picture"]);
 
 			byte[] picture = new byte[1000 + DateTime.Now.Millisecond];
-			string saved = DateTime.Now.DayOfYear.ToString() + picture.Length + ".jpg";
 			b.Click("btn_Replay", Fields("tb_Title", pictured, "tb_Source", "本站", "tb_Content", "有图片"), "myFile", "photo.jpg", picture);
 			int id = Convert.ToInt32(news.GetNewsDetail(pictured)["Id"]);
-			Assert.AreEqual(saved, news.GetNewsPicture(id)[0]["picture"]);
-			string file = Path.Combine(TestContext.CurrentContext.TestDirectory, "../../../../../src/Hr/upload", saved);
-			Assert.AreEqual(picture.Length, new FileInfo(file).Length);
-			File.Delete(file);
+			string saved = (string)news.GetNewsPicture(id)[0]["picture"];
+			StringAssert.StartsWith(DateTime.Now.DayOfYear.ToString() + picture.Length, saved);
+			StringAssert.EndsWith(".jpg", saved);
+			string folder = Path.Combine(TestContext.CurrentContext.TestDirectory, "../../../../../src/Hr/upload");
+			Assert.AreEqual(picture.Length, new FileInfo(Path.Combine(folder, saved)).Length);
+			File.Delete(Path.Combine(folder, saved));
+
+			// Only a picture is kept.
+			string text = Unique("News");
+			b.Get("WriteNews.aspx");
+			b.Click("btn_Replay", Fields("tb_Title", text, "tb_Source", "本站", "tb_Content", "附件"), "myFile", "notes.txt", picture);
+			StringAssert.EndsWith("Error.aspx", b.Url);
+			Assert.Throws<IndexOutOfRangeException>(() => news.GetNewsDetail(text));
+			Assert.IsEmpty(Directory.GetFiles(folder, "*.txt"));
 		}
 	}
 }
