@@ -142,12 +142,12 @@ namespace HR
                             ts=lScheduleDutyEnd-lScheduleDutyStart;
                             lAbsent=this.GetMinutes(ts);
                         }
-                        else if(Convert.ToDateTime(lCardStart)<=lScheduleDutyStart && lScheduleDutyEnd>=Convert.ToDateTime(lCardEnd))
+                        else if(Convert.ToDateTime(lCardStart)<=lScheduleDutyStart && lScheduleDutyEnd<=Convert.ToDateTime(lCardEnd))
                         {
                             ts=lScheduleDutyEnd-lScheduleDutyStart;
                             lOverTime=this.GetMinutes(ts);
                         }
-                        else if(Convert.ToDateTime(lCardStart)>lScheduleDutyStart && lScheduleDutyEnd>=Convert.ToDateTime(lCardEnd))
+                        else if(Convert.ToDateTime(lCardStart)>lScheduleDutyStart && lScheduleDutyEnd<=Convert.ToDateTime(lCardEnd))
                         {
                             ts=Convert.ToDateTime(lCardStart)-lScheduleDutyStart;
                             if(this.GetMinutes(ts)<=60)
@@ -277,12 +277,12 @@ namespace HR
                                 ts=lScheduleDutyEnd-lScheduleDutyStart;
                                 lAbsent=this.GetMinutes(ts);
                             }
-                            else if(Convert.ToDateTime(lCardStart)<=lScheduleDutyStart && lScheduleDutyEnd>=Convert.ToDateTime(lCardEnd))
+                            else if(Convert.ToDateTime(lCardStart)<=lScheduleDutyStart && lScheduleDutyEnd<=Convert.ToDateTime(lCardEnd))
                             {
                                 ts=lScheduleDutyEnd-lScheduleDutyStart;
                                 lOverTime=this.GetMinutes(ts);
                             }
-                            else if(Convert.ToDateTime(lCardStart)>lScheduleDutyStart && lScheduleDutyEnd>=Convert.ToDateTime(lCardEnd))
+                            else if(Convert.ToDateTime(lCardStart)>lScheduleDutyStart && lScheduleDutyEnd<=Convert.ToDateTime(lCardEnd))
                             {
                                 ts=Convert.ToDateTime(lCardStart)-lScheduleDutyStart;
                                 if(this.GetMinutes(ts)<=60)
@@ -395,12 +395,12 @@ namespace HR
                                         ts=lScheduleDutyEnd-lScheduleDutyStart;
                                         lAbsent=this.GetMinutes(ts);
                                     }
-                                    else if(Convert.ToDateTime(lCardStart)<=lScheduleDutyStart && lScheduleDutyEnd>=Convert.ToDateTime(lCardEnd))
+                                    else if(Convert.ToDateTime(lCardStart)<=lScheduleDutyStart && lScheduleDutyEnd<=Convert.ToDateTime(lCardEnd))
                                     {
                                         ts=lScheduleDutyEnd-lScheduleDutyStart;
                                         lOverTime=this.GetMinutes(ts);
                                     }
-                                    else if(Convert.ToDateTime(lCardStart)>lScheduleDutyStart && lScheduleDutyEnd>=Convert.ToDateTime(lCardEnd))
+                                    else if(Convert.ToDateTime(lCardStart)>lScheduleDutyStart && lScheduleDutyEnd<=Convert.ToDateTime(lCardEnd))
                                     {
                                         ts=Convert.ToDateTime(lCardStart)-lScheduleDutyStart;
                                         if(this.GetMinutes(ts)<=60)
@@ -720,13 +720,14 @@ namespace HR
                 else
                     lCardEnd="'"+lCardEnd+"'";
 
-                lWhere="Insert Into HR_CardResults(EmpID,CurrentDate,DutyStart,DutyEnd,Duty,GeneralHoliday1,NSalaryHoliday,LateTime,LeaveTime,Absent,OverTime1) Values("+
+                lWhere="Insert Into HR_CardResults(EmpID,CurrentDate,DutyStart,DutyEnd,Duty,GeneralHoliday1,GeneralHoliday2,NSalaryHoliday,LateTime,LeaveTime,Absent,OverTime1) Values("+
                     lEmpID+",'"+
                     lScheduleDate+"',"+
                     lCardStart+","+
                     lCardEnd+","+
                     lDuty/60+","+
                     lSalaryHoliday/60+","+
+                    lOtherHoliday/60+","+
                     lNSalaryHoliday/60+","+
                     lLateTime+","+
                     lLeaveTime+","+

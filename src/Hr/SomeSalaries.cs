@@ -414,6 +414,8 @@ namespace HR
 			if (txtDepartNOT.Text.Trim()!="") _empIDList+=" And B.DepartNO<='"+SqlText(txtDepartNOT.Text.Trim())+"'";
 			if (txtEmpNOF.Text.Trim()!="") _empIDList+=" And A.EmpNO>='"+SqlText(txtEmpNOF.Text.Trim())+"'";
 			if (txtEmpNOT.Text.Trim()!="") _empIDList+=" And A.EmpNO<='"+SqlText(txtEmpNOT.Text.Trim())+"'";
+			//已审核本月薪资的人员不再计算
+			_empIDList+=" And A.ID Not In (Select EmpID From HR_Salaries Where Checked=1 And CurrentMonth='"+SqlText(_currentMonth)+"')";
 
 			//清除未审核的计薪
 			_empIDList+=";Delete From HR_Salaries Where Checked=0 And CurrentMonth='"+SqlText(_currentMonth)+"' And EmpID In(" +_empIDList+")";
@@ -476,7 +478,8 @@ namespace HR
 			_db = new clsDbCommon();		//获取数据库连接对象(查询工资)
 			// The batch runs the employee select first, so Tables[0] holds the IDs. The delete
 			// after it drops only unchecked salary rows for this month within the same filter, so
-			// a rerun recomputes them while checked rows stay.
+			// a rerun recomputes them; employees whose salary of the month is checked are left out
+			// of both, and their checked rows stay.
 			_emp=_db.GetCachedDataset(_empIDList);
 			if (_emp==null)
 			{

@@ -104,7 +104,12 @@ namespace HR
    strSQL="select ID,DepartNO from HR_Departments where DepartNO='"+btnDepartNOF.Text.Trim().Replace("'","''")+"'";
    DataSet ds=clsDB.GetCachedDataset(strSQL);
    if(ds==null) return;
-   if(ds.Tables[0].Rows.Count==0) return;
+   if(ds.Tables[0].Rows.Count==0)
+   {
+    this.btnDepartNOF.Tag=null;
+    this.btnDepartNOF.Text="";
+    return;
+   }
    this.btnDepartNOF.Tag=ds.Tables[0].Rows[0]["id"].ToString();
    this.btnDepartNOF.Text=ds.Tables[0].Rows[0]["DepartNO"].ToString();
   }
@@ -132,7 +137,12 @@ namespace HR
    strSQL="select ID,DepartNO from HR_Departments where DepartNO='"+this.btnDepartNOT.Text.Trim().Replace("'","''")+"'";
    DataSet ds=clsDB.GetCachedDataset(strSQL);
    if(ds==null) return;
-   if(ds.Tables[0].Rows.Count==0) return;
+   if(ds.Tables[0].Rows.Count==0)
+   {
+    this.btnDepartNOT.Tag=null;
+    this.btnDepartNOT.Text="";
+    return;
+   }
    this.btnDepartNOT.Tag=ds.Tables[0].Rows[0]["id"].ToString();
    this.btnDepartNOT.Text=ds.Tables[0].Rows[0]["DepartNO"].ToString();
   }
@@ -160,7 +170,12 @@ namespace HR
    strSQL="select ID,EmpNO from HR_Employees where EmpNO='"+this.btnEmpNOF.Text.Trim().Replace("'","''")+"'";
    DataSet ds=clsDB.GetCachedDataset(strSQL);
    if(ds==null) return;
-   if(ds.Tables[0].Rows.Count==0) return;
+   if(ds.Tables[0].Rows.Count==0)
+   {
+    this.btnEmpNOF.Tag=null;
+    this.btnEmpNOF.Text="";
+    return;
+   }
    this.btnEmpNOF.Tag=ds.Tables[0].Rows[0]["id"].ToString();
    this.btnEmpNOF.Text=ds.Tables[0].Rows[0]["EmpNO"].ToString();
 
@@ -189,7 +204,12 @@ namespace HR
    strSQL="select ID,EmpNO from HR_Employees where EmpNO='"+this.btnEmpNOT.Text.Trim().Replace("'","''")+"'";
    DataSet ds=clsDB.GetCachedDataset(strSQL);
    if(ds==null) return;
-   if(ds.Tables[0].Rows.Count==0) return;
+   if(ds.Tables[0].Rows.Count==0)
+   {
+    this.btnEmpNOT.Tag=null;
+    this.btnEmpNOT.Text="";
+    return;
+   }
    this.btnEmpNOT.Tag=ds.Tables[0].Rows[0]["id"].ToString();
    this.btnEmpNOT.Text=ds.Tables[0].Rows[0]["EmpNO"].ToString();
 
@@ -225,7 +245,8 @@ namespace HR
 
    for(DateTime dt=DateTime.Parse(this.dteScheduleDateF.EditValue.ToString());dt<=DateTime.Parse(this.dteScheduleDateT.EditValue.ToString());dt=dt.AddDays(1))
     {
-     strSQl="Insert Into HR_EmpSchedules(EmpID,ScheduleDate,ScheduleID,CreateBy) (Select ID,'"+dt.ToString()+"',"+this.btnScheduleNO.Tag.ToString()+","+SystemFramework.Global.UserID+" From HR_Employees "+strWhere+" And (DimissionDate IS NULL OR DimissionDate>'"+dt.ToString()+"'))";
+     strSQl="Insert Into HR_EmpSchedules(EmpID,ScheduleDate,ScheduleID,CreateBy) (Select ID,'"+dt.ToString()+"',"+this.btnScheduleNO.Tag.ToString()+","+SystemFramework.Global.UserID+" From HR_Employees "+strWhere+" And (DimissionDate IS NULL OR DimissionDate>'"+dt.ToString()+"')"+
+      " And ID Not In (Select EmpID From HR_EmpSchedules Where Checked=1 And ScheduleDate='"+dt.ToString()+"'))";
      clsDB.ExecuteNonQuery(strSQl);
     }
    MessageBox.Show("操作完成！","信息提示");

@@ -175,7 +175,7 @@ namespace Hr.Tests
 			Assert.AreEqual("班次S02", Find<TextBox>(form, "txtScheduleName").Text);
 			Click(form, "btnSave");
 			Assert.AreEqual(1, Query(rows + "And A.ScheduleID=" + day).Rows.Count);
-			Assert.AreEqual(8, Query(rows + "And A.ScheduleID=" + late).Rows.Count);
+			Assert.AreEqual(7, Query(rows + "And A.ScheduleID=" + late).Rows.Count);
 
 			// An employee range; E004 left on 03-04 and gets only the days before.
 			Type(form, Find<ButtonEdit>(form, "btnDepartNOF"), "");
@@ -188,6 +188,12 @@ namespace Hr.Tests
 			Assert.AreEqual(1, left.Rows.Count);
 			Assert.AreEqual(new DateTime(2008, 3, 3), left.Rows[0]["ScheduleDate"]);
 			Assert.AreEqual(0, left.Rows[0]["CreateBy"]);
+
+			// A number that does not exist is not kept.
+			Type(form, Find<ButtonEdit>(form, "btnDepartNOF"), "D99");
+			Assert.AreEqual("", Find<ButtonEdit>(form, "btnDepartNOF").Text);
+			Type(form, Find<ButtonEdit>(form, "btnEmpNOT"), "E999");
+			Assert.AreEqual("", Find<ButtonEdit>(form, "btnEmpNOT").Text);
 			form.Close();
 		}
 
@@ -197,13 +203,16 @@ namespace Hr.Tests
 			Staff("D10", "E101");
 			int emp = Emp("E101");
 			int work = Shift("S10", "08:00", "16:00", 0), leave = Shift("S11", "08:00", "16:00", 1), weekend = Shift("S12", "08:00", "18:00", 7);
+			int overtime = Shift("S13", "08:00", "16:00", 6), allOver = Shift("S14", "08:00", "16:00", 0), other = Shift("S15", "08:00", "16:00", 3);
+			Sql("Update HR_Schedules Set OverFlag=1 Where ID=" + allOver);
 			// 2008-03-03 is a Monday.
-			string[] days = { "03/03/2008", "03/04/2008", "03/05/2008", "03/06/2008", "03/07/2008", "03/08/2008" };
-			int[] shifts = { work, work, work, work, leave, weekend };
+			string[] days = { "03/03/2008", "03/04/2008", "03/05/2008", "03/06/2008", "03/07/2008", "03/08/2008", "03/09/2008", "03/10/2008", "03/11/2008", "03/12/2008" };
+			int[] shifts = { work, work, work, work, leave, weekend, weekend, overtime, allOver, other };
 			for (int i = 0; i < days.Length; i++)
 				Sql("Insert Into HR_EmpSchedules(EmpID,ScheduleDate,ScheduleID,Checked) Values(" + emp + ",'" + days[i] + "'," + shifts[i] + ",1)");
 			foreach (string card in new string[] { "03/03/2008 07:50", "03/03/2008 16:10", "03/04/2008 08:20", "03/04/2008 16:05",
-				"03/05/2008 07:55", "03/05/2008 15:30", "03/08/2008 07:50", "03/08/2008 18:00" })
+				"03/05/2008 07:55", "03/05/2008 15:30", "03/08/2008 07:50", "03/08/2008 18:00", "03/09/2008 07:50", "03/09/2008 18:30",
+				"03/10/2008 07:50", "03/10/2008 15:30", "03/11/2008 07:50", "03/11/2008 16:10" })
 				Sql("Insert Into HR_CardRecords(EmpID,CardDateTime,Checked) Values(" + emp + ",'" + card + "',1)");
 			Sql("Insert Into HR_CardRecords(EmpID,CardDateTime,Checked) Values(" + emp + ",'03/06/2008 07:59',0)");
 
@@ -219,11 +228,12 @@ namespace Hr.Tests
 			Type(form, Find<ButtonEdit>(form, "bteEmpNOT"), "E101");
 			Assert.AreEqual(new List<string> { "核算完毕！" }, Click(form, "btnCheck"));
 			DataTable r = Query("Select * From HR_CardResults Where EmpID=" + emp + " Order By CurrentDate");
-			Assert.AreEqual(6, r.Rows.Count);
+			Assert.AreEqual(10, r.Rows.Count);
 			// Duty, paid leave, late and early minutes, absence and overtime in hours; on the weekend
-			// all of the shift but half an hour is overtime.
-			string[] expected = { "8 0 0 0 0 0", "8 0 20 0 0 0", "8 0 0 30 0 0", "0 0 0 0 8 0", "0 8 0 0 0 0", "0 0 0 0 0 9.5" };
-			for (int i = 0; i < 6; i++)
+			// all of the shift but half an hour is overtime, on an overtime shift all of it.
+			string[] expected = { "8 0 0 0 0 0", "8 0 20 0 0 0", "8 0 0 30 0 0", "0 0 0 0 8 0", "0 8 0 0 0 0", "0 0 0 0 0 9.5",
+				"0 0 0 0 0 9.5", "0 0 0 30 0 8", "0 0 0 0 0 8", "0 0 0 0 0 0" };
+			for (int i = 0; i < 10; i++)
 			{
 				DataRow row = r.Rows[i];
 				string[] columns = { "Duty", "GeneralHoliday1", "LateTime", "LeaveTime", "Absent", "OverTime1" };
@@ -231,18 +241,20 @@ namespace Hr.Tests
 			}
 			Assert.AreEqual(new DateTime(2008, 3, 4, 8, 20, 0), r.Rows[1]["DutyStart"]);
 			Assert.AreEqual(DBNull.Value, r.Rows[3]["DutyStart"]);
+			Assert.AreEqual(8m, r.Rows[9]["GeneralHoliday2"]);
 
 			// The day of an exception record counts as entered there.
 			Sql("Insert Into HR_ExceptionRecords(EmpID,CurrentDate,Duty) Values(" + emp + ",'03/06/2008',8)");
 			Assert.AreEqual(new List<string> { "统计完毕！" }, Click(form, "btnAccount"));
 			Click(form, "btnAccount");
-			DataTable a = Query("Select MaxDay,DutyDay,GeneralHoliday1,AbsentDay,OverTime From HR_Attendances Where CurrentMonth='200803' And EmpID=" + emp);
+			DataTable a = Query("Select MaxDay,DutyDay,GeneralHoliday1,GeneralHoliday2,AbsentDay,OverTime From HR_Attendances Where CurrentMonth='200803' And EmpID=" + emp);
 			Assert.AreEqual(1, a.Rows.Count);
 			Assert.AreEqual(31, a.Rows[0]["MaxDay"]);
 			Assert.AreEqual(4m, a.Rows[0]["DutyDay"]);
 			Assert.AreEqual(1m, a.Rows[0]["GeneralHoliday1"]);
+			Assert.AreEqual(1m, a.Rows[0]["GeneralHoliday2"]);
 			Assert.AreEqual(0m, a.Rows[0]["AbsentDay"]);
-			Assert.AreEqual(9.5m, a.Rows[0]["OverTime"]);
+			Assert.AreEqual(35m, a.Rows[0]["OverTime"]);
 			form.Close();
 		}
 
@@ -302,6 +314,10 @@ namespace Hr.Tests
 				"PrixTotal", "SalaryAddTotal", "SalaryMinus1", "SalaryMinus2", "SalaryMinus3", "ForFeitTotal", "SalaryMinusTotal" };
 			for (int i = 0; i < 4; i++)
 				Assert.AreEqual(expected[i], string.Join(" ", Array.ConvertAll(columns, c => N(s.Rows[i][c]))));
+			// A checked salary is kept and not computed again.
+			Sql("Update HR_Salaries Set Checked=1 Where EmpID=" + a);
+			Assert.AreEqual(new List<string> { "薪资已计算完毕,总人数为5,已结算人数为3" }, Click(form, "btnAccount"));
+			Assert.AreEqual(4, Query("Select ID From HR_Salaries Where CurrentMonth='200804'").Rows.Count);
 			// Everyone in E206..E206 has attendance: the check still goes on to the no-salary list.
 			Find<TextBox>(form, "txtEmpNOF").Text = "E206";
 			Click(form, "btnCheck");
