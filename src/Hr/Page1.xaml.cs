@@ -226,11 +226,18 @@ namespace HR
             rbBet4.IsEnabled = false;
             rbBet5.IsEnabled = false;
       
+            // Unchecked too, so that picking the same stake in the next race fires Checked again.
+            rbBet1.IsChecked = false;
+            rbBet2.IsChecked = false;
+            rbBet3.IsChecked = false;
+            rbBet4.IsChecked = false;
+            rbBet5.IsChecked = false;
         }
 
         /// <summary>
         /// As with the Next button, these are both hidden and disabled, so an invisible radio
-        /// button cannot fire its Checked handler.
+        /// button cannot fire its Checked handler. They are unchecked as well, so that tapping the
+        /// same horse in the next race fires Checked again.
         /// </summary>
         public void HideRadioButtonsHorses()
         {
@@ -247,6 +254,13 @@ namespace HR
             rbHorse4.IsEnabled = false;
             rbHorse5.IsEnabled = false;
             rbHorse6.IsEnabled = false;
+
+            rbHorse1.IsChecked = false;
+            rbHorse2.IsChecked = false;
+            rbHorse3.IsChecked = false;
+            rbHorse4.IsChecked = false;
+            rbHorse5.IsChecked = false;
+            rbHorse6.IsChecked = false;
         }
 
         public void HideText()
