@@ -10,7 +10,7 @@ using Velrolor.Components;
 namespace Hr
 {
 	/// <summary>
-	/// CompanyManageCs 的摘要说明。
+	/// CompanyManage 的摘要说明。
 	/// </summary>
 	public class CompanyManage : System.Web.UI.Page
 	{

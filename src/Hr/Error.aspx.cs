@@ -9,7 +9,7 @@ using Velrolor.Components;
 namespace Hr
 {
 	/// <summary>
-	/// ErrorAspx 的摘要说明。
+	/// Error 的摘要说明。
 	/// </summary>
 	public class Error : System.Web.UI.Page
 	{

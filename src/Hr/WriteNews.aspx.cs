@@ -9,7 +9,7 @@ using System.Web.UI.HtmlControls;
 namespace Hr
 {
 	/// <summary>
-	/// WriteNewsCs 的摘要说明。
+	/// WriteNews 的摘要说明。
 	/// </summary>
 	public class WriteNews : System.Web.UI.Page
 	{

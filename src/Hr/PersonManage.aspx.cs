@@ -10,7 +10,7 @@ using Velrolor.Components;
 namespace Hr
 {
 	/// <summary>
-	/// PersonManageCs 的摘要说明。
+	/// PersonManage 的摘要说明。
 	/// </summary>
 	public class PersonManage : System.Web.UI.Page
 	{

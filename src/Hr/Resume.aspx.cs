@@ -11,23 +11,20 @@ using My;
 namespace Hr
 {
 	/// <summary>
-	/// CompanyJobCs 的摘要说明。
+	/// Resume 的摘要说明。
 	/// </summary>
-	public class CompanyJob : System.Web.UI.Page
+	public class Resume : System.Web.UI.Page
 	{
-		protected System.Web.UI.WebControls.TextBox tb_WorkPosition;
-		protected System.Web.UI.WebControls.TextBox tb_GiveNum;
-		protected System.Web.UI.WebControls.TextBox tb_WorkCity;
-		protected System.Web.UI.WebControls.TextBox tb_Discribe;
-		protected System.Web.UI.WebControls.TextBox tb_Request;
-    protected System.Web.UI.WebControls.TextBox tb_PublicTime;
-    protected System.Web.UI.WebControls.TextBox tb_LookTimes;
+		protected System.Web.UI.WebControls.TextBox tb_Education;
+		protected System.Web.UI.WebControls.TextBox tb_Strong;
+		protected System.Web.UI.WebControls.TextBox tb_Experience;
+		protected System.Web.UI.WebControls.TextBox tb_Introduction;
 
 		protected System.Web.UI.WebControls.Button btn_Replay;
 		protected System.Web.UI.WebControls.Button btn_Reset;
 		protected System.Web.UI.WebControls.Button btn_Show;
 
-    My.GiveJobInfo myInfo=new My.GiveJobInfo();
+    My.GetJobInfo myInfo=new My.GetJobInfo();
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			if(!this.Page.IsPostBack)
@@ -69,41 +66,39 @@ namespace Hr
 
 		private void ShowInfo()
 		{
-			DataRow dr=myInfo.GetMyCareer(Int32.Parse(Session["UserId"].ToString()));
-			tb_WorkPosition.Text=dr["workPosition"].ToString();
-			tb_GiveNum.Text=dr["giveNum"].ToString();
-      tb_WorkCity.Text=dr["workCity"].ToString();
-      tb_Discribe.Text=dr["discribe"].ToString();
-      tb_Request.Text=dr["request"].ToString();
-      tb_PublicTime.Text=dr["publicTime"].ToString();
-      tb_LookTimes.Text=dr["lookTimes"].ToString();
+			DataRow dr=myInfo.GetMyResume(Int32.Parse(Session["UserId"].ToString()));
+			tb_Education.Text=dr["education"].ToString();
+			tb_Strong.Text=dr["strong"].ToString();
+      tb_Experience.Text=dr["experience"].ToString();
+      tb_Introduction.Text=dr["introduction"].ToString();
 		}
 
 		private void btn_Replay_Click(object sender, System.EventArgs e)
 		{
 			ArrayList infos=new ArrayList();
 			infos.Add(Int32.Parse(Session["UserId"].ToString()));
-			infos.Add(tb_WorkPosition.Text.Trim());
-			infos.Add(tb_GiveNum.Text.Trim());
-      infos.Add(tb_WorkCity.Text.Trim());
-      infos.Add(tb_Discribe.Text.Trim());
-      infos.Add(tb_Request.Text.Trim());
-			infos.Add(DateTime.Now);
-			infos.Add(0);//浏览量初始化为0
+			infos.Add(tb_Education.Text.Trim());
+      infos.Add(tb_Strong.Text.Trim());
+      infos.Add(tb_Experience.Text.Trim());
+      infos.Add(tb_Introduction.Text.Trim());
 
-				myInfo.UpdateMyCareer(infos);
+			try
+			{
+				myInfo.UpdateMyResume(infos);
+			}
+			catch
+			{
+				Response.Redirect("Error.aspx");
+			}
 
 		}
 
 		private void btn_Reset_Click(object sender, System.EventArgs e)
 		{
-			tb_WorkPosition.Text="";
-			tb_GiveNum.Text="";
-			tb_WorkCity.Text="";
-			tb_Discribe.Text="";
-			tb_Request.Text="";
-      tb_PublicTime.Text="";
-			tb_LookTimes.Text="";
+			tb_Education.Text="";
+			tb_Strong.Text="";
+			tb_Experience.Text="";
+			tb_Introduction.Text="";
 		}
 
 		private void btn_Show_Click(object sender, System.EventArgs e)

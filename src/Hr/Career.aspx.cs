@@ -11,7 +11,7 @@ using My;
 namespace Hr
 {
 	/// <summary>
-	/// CareerCs 的摘要说明。
+	/// Career 的摘要说明。
 	/// </summary>
 	public class Career : System.Web.UI.Page
 	{
