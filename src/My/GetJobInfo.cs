@@ -74,31 +74,30 @@ namespace My
 
 
 		/// <summary>
-		/// tempary must hold, in this order: personID, name, sex, email, phone, address, addrNum; a
+		/// infos must hold, in this order: personID, name, sex, email, phone, address, addrNum; a
 		/// shorter list throws before the connection opens.
 		/// </summary>
-		public void UpdateMyBaseInfo(ArrayList tempary)
+		public void UpdateMyBaseInfo(ArrayList infos)
 		{
-			string connString = Hr.DbBase.Base.strConn;
-			SqlConnection  conn = new SqlConnection(connString);
+			SqlConnection  conn = new SqlConnection(strConn);
 			SqlCommand cmd=new SqlCommand ("updatePBaseInfo",conn);
 			cmd.CommandType=CommandType.StoredProcedure;
 			cmd.Parameters.Add(new SqlParameter("@personID",SqlDbType.Int));
 			// Values are bound by position, so reordering the list silently writes fields into the
 			// wrong columns.
-			cmd.Parameters["@personID"].Value=tempary[0];
+			cmd.Parameters["@personID"].Value=infos[0];
 			cmd.Parameters.Add(new SqlParameter("@name",SqlDbType.VarChar,10));
-			cmd.Parameters["@name"].Value=tempary[1];
+			cmd.Parameters["@name"].Value=infos[1];
 			cmd.Parameters.Add(new SqlParameter("@sex",SqlDbType.VarChar,5));
-			cmd.Parameters["@sex"].Value=tempary[2];
+			cmd.Parameters["@sex"].Value=infos[2];
 			cmd.Parameters.Add(new SqlParameter("@email",SqlDbType.VarChar,50));
-			cmd.Parameters["@email"].Value=tempary[3];
+			cmd.Parameters["@email"].Value=infos[3];
 			cmd.Parameters.Add(new SqlParameter("@phone",SqlDbType.VarChar,20));
-			cmd.Parameters["@phone"].Value=tempary[4];
+			cmd.Parameters["@phone"].Value=infos[4];
 			cmd.Parameters.Add(new SqlParameter("@address",SqlDbType.VarChar,50));
-			cmd.Parameters["@address"].Value=tempary[5];
+			cmd.Parameters["@address"].Value=infos[5];
 			cmd.Parameters.Add(new SqlParameter("@addrNum",SqlDbType.VarChar,10));
-			cmd.Parameters["@addrNum"].Value=tempary[6];
+			cmd.Parameters["@addrNum"].Value=infos[6];
 			try
 			{
 				conn.Open();
@@ -123,24 +122,23 @@ namespace My
 		}
 
 		/// <summary>
-		/// tempary order: personID, education, strong, experience, introduction.
+		/// infos order: personID, education, strong, experience, introduction.
 		/// </summary>
-		public void UpdateMyResume(ArrayList tempary)
+		public void UpdateMyResume(ArrayList infos)
 		{
-			string connString = Hr.DbBase.Base.strConn;
-			SqlConnection  conn = new SqlConnection(connString);
+			SqlConnection  conn = new SqlConnection(strConn);
 			SqlCommand cmd=new SqlCommand ("updatePResume",conn);
 			cmd.CommandType=CommandType.StoredProcedure;
 			cmd.Parameters.Add(new SqlParameter("@personID",SqlDbType.Int));
-			cmd.Parameters["@personID"].Value=tempary[0];
+			cmd.Parameters["@personID"].Value=infos[0];
 			cmd.Parameters.Add(new SqlParameter("@education",SqlDbType.VarChar,20));
-			cmd.Parameters["@education"].Value=tempary[1];
+			cmd.Parameters["@education"].Value=infos[1];
 			cmd.Parameters.Add(new SqlParameter("@strong",SqlDbType.Text));
-			cmd.Parameters["@strong"].Value=tempary[2];
+			cmd.Parameters["@strong"].Value=infos[2];
 			cmd.Parameters.Add(new SqlParameter("@experience",SqlDbType.Text));
-			cmd.Parameters["@experience"].Value=tempary[3];
+			cmd.Parameters["@experience"].Value=infos[3];
 			cmd.Parameters.Add(new SqlParameter("@introduction",SqlDbType.Text));
-			cmd.Parameters["@introduction"].Value=tempary[4];
+			cmd.Parameters["@introduction"].Value=infos[4];
 			try
 			{
 				conn.Open();
@@ -161,32 +159,31 @@ namespace My
 		}
 
 		/// <summary>
-		/// tempary order: personID, type, workPosition, workCity, wage, other, publicTime,
+		/// infos order: personID, type, workPosition, workCity, wage, other, publicTime,
 		/// lookTimes; lookTimes is written as given, so passing a stale count overwrites views
 		/// counted meanwhile.
 		/// </summary>
-		public void UpdateMyCareer(ArrayList tempary)
+		public void UpdateMyCareer(ArrayList infos)
 		{
-			string connString = Hr.DbBase.Base.strConn;
-			SqlConnection  conn = new SqlConnection(connString);
+			SqlConnection  conn = new SqlConnection(strConn);
 			SqlCommand cmd=new SqlCommand ("updatePCareer",conn);
 			cmd.CommandType=CommandType.StoredProcedure;
 			cmd.Parameters.Add(new SqlParameter("@personID",SqlDbType.Int));
-			cmd.Parameters["@personID"].Value=tempary[0];
+			cmd.Parameters["@personID"].Value=infos[0];
 			cmd.Parameters.Add(new SqlParameter("@type",SqlDbType.VarChar,50));
-			cmd.Parameters["@type"].Value=tempary[1];
+			cmd.Parameters["@type"].Value=infos[1];
 			cmd.Parameters.Add(new SqlParameter("@workPosition",SqlDbType.VarChar,50));
-			cmd.Parameters["@workPosition"].Value=tempary[2];
+			cmd.Parameters["@workPosition"].Value=infos[2];
 			cmd.Parameters.Add(new SqlParameter("@workCity",SqlDbType.VarChar,50));
-			cmd.Parameters["@workCity"].Value=tempary[3];
+			cmd.Parameters["@workCity"].Value=infos[3];
 			cmd.Parameters.Add(new SqlParameter("@wage",SqlDbType.VarChar,50));
-			cmd.Parameters["@wage"].Value=tempary[4];
+			cmd.Parameters["@wage"].Value=infos[4];
 			cmd.Parameters.Add(new SqlParameter("@other",SqlDbType.Text));
-			cmd.Parameters["@other"].Value=tempary[5];
+			cmd.Parameters["@other"].Value=infos[5];
 			cmd.Parameters.Add(new SqlParameter("@publicTime",SqlDbType.DateTime));
-			cmd.Parameters["@publicTime"].Value=tempary[6];
+			cmd.Parameters["@publicTime"].Value=infos[6];
 			cmd.Parameters.Add(new SqlParameter("@lookTimes",SqlDbType.Int));
-			cmd.Parameters["@lookTimes"].Value=tempary[7];
+			cmd.Parameters["@lookTimes"].Value=infos[7];
 			try
 			{
 				conn.Open();
@@ -253,15 +250,14 @@ namespace My
 
 		}
 
-		public static  void Hits(string personId)
+		public static  void Hits(string getJobInfoID)
 		{
-			// Matches on getJobInfoID rather than personID, so callers must pass the listing id
-			// from the top-10 lists, not the person id.
+			// Matches on getJobInfoID, the listing id of the top-10 lists, not the person id.
 			strSQL = "Update getJobInfo set lookTimes=lookTimes+1 Where getJobInfoID=@getJobInfoID";
 			SqlConnection conn = new SqlConnection(Hr.DbBase.Base.strConn);
 			SqlCommand cmd = new SqlCommand(strSQL, conn);
 			cmd.Parameters.Add(new SqlParameter("@getJobInfoID",SqlDbType.NVarChar,50));
-			cmd.Parameters["@getJobInfoID"].Value=personId;
+			cmd.Parameters["@getJobInfoID"].Value=getJobInfoID;
 			try
 			{
 				conn.Open();

@@ -70,7 +70,7 @@ namespace My
         /// 更新本公司的基本信息
         /// </summary>
         /// <returns></returns>
-        public void UpdateMyBaseInfo(ArrayList tempary)
+        public void UpdateMyBaseInfo(ArrayList infos)
         {
             #region Update the company Info to the database by store procedure
             SqlConnection myDbConnection = new SqlConnection(strConn);
@@ -78,29 +78,29 @@ namespace My
             myComm.CommandType = CommandType.StoredProcedure;
 
             myComm.Parameters.Add(new SqlParameter("@companyID", SqlDbType.BigInt));
-            // tempary must hold, in order, the companyID followed by name, vocation, email, phone,
+            // infos must hold, in order, the companyID followed by name, vocation, email, phone,
             // address and addrNum.
-            myComm.Parameters["@companyID"].Value = tempary[0];
+            myComm.Parameters["@companyID"].Value = infos[0];
 
             myComm.Parameters.Add(new SqlParameter("@companyName", SqlDbType.NVarChar, 50));
-            myComm.Parameters["@companyName"].Value = tempary[1];
+            myComm.Parameters["@companyName"].Value = infos[1];
 
 
             myComm.Parameters.Add(new SqlParameter("@vocation", SqlDbType.NVarChar, 50));
-            myComm.Parameters["@vocation"].Value = tempary[2];
+            myComm.Parameters["@vocation"].Value = infos[2];
 
 
             myComm.Parameters.Add(new SqlParameter("@email", SqlDbType.NVarChar, 50));
-            myComm.Parameters["@email"].Value = tempary[3];
+            myComm.Parameters["@email"].Value = infos[3];
 
             myComm.Parameters.Add(new SqlParameter("@phone", SqlDbType.NVarChar, 50));
-            myComm.Parameters["@phone"].Value = tempary[4];
+            myComm.Parameters["@phone"].Value = infos[4];
 
             myComm.Parameters.Add(new SqlParameter("@address", SqlDbType.NVarChar, 50));
-            myComm.Parameters["@address"].Value = tempary[5];
+            myComm.Parameters["@address"].Value = infos[5];
 
             myComm.Parameters.Add(new SqlParameter("@addrNum", SqlDbType.NVarChar, 50));
-            myComm.Parameters["@addrNum"].Value = tempary[6];
+            myComm.Parameters["@addrNum"].Value = infos[6];
 
             try
             {
@@ -123,7 +123,7 @@ namespace My
         /// 更新本公司的招聘信息
         /// </summary>
         /// <returns></returns>
-        public void UpdateMyCareer(ArrayList tempary)
+        public void UpdateMyCareer(ArrayList infos)
         {
 
             #region Update the company  to the database by store procedure
@@ -131,33 +131,33 @@ namespace My
             SqlCommand myComm = new SqlCommand("updateCCareer", myDbConnection);
             myComm.CommandType = CommandType.StoredProcedure;
             myComm.Parameters.Add(new SqlParameter("@companyID", SqlDbType.BigInt));
-            // tempary must hold, in order, the companyID, position, number wanted, city,
+            // infos must hold, in order, the companyID, position, number wanted, city,
             // description, requirements, publish time and view count.
-            myComm.Parameters["@companyID"].Value = tempary[0];
+            myComm.Parameters["@companyID"].Value = infos[0];
             myComm.Parameters.Add(new SqlParameter("@workPosition", SqlDbType.NVarChar, 50));
-            myComm.Parameters["@workPosition"].Value = tempary[1];
+            myComm.Parameters["@workPosition"].Value = infos[1];
 
 
             myComm.Parameters.Add(new SqlParameter("@giveNum", SqlDbType.NVarChar, 50));
-            myComm.Parameters["@giveNum"].Value = tempary[2];
+            myComm.Parameters["@giveNum"].Value = infos[2];
 
 
             myComm.Parameters.Add(new SqlParameter("@workCity", SqlDbType.NVarChar, 50));
-            myComm.Parameters["@workCity"].Value = tempary[3];
+            myComm.Parameters["@workCity"].Value = infos[3];
 
             myComm.Parameters.Add(new SqlParameter("@discribe", SqlDbType.Text));
-            myComm.Parameters["@discribe"].Value = tempary[4];
+            myComm.Parameters["@discribe"].Value = infos[4];
 
             myComm.Parameters.Add(new SqlParameter("@request", SqlDbType.Text));
-            myComm.Parameters["@request"].Value = tempary[5];
+            myComm.Parameters["@request"].Value = infos[5];
 
             myComm.Parameters.Add(new SqlParameter("@publicTime", SqlDbType.DateTime));
-            myComm.Parameters["@publicTime"].Value = tempary[6];
+            myComm.Parameters["@publicTime"].Value = infos[6];
 
             myComm.Parameters.Add(new SqlParameter("@lookTimes", SqlDbType.BigInt));
             // The view count is written from the caller's value. Passing a stale count overwrites
             // views recorded by Hits in the meantime.
-            myComm.Parameters["@lookTimes"].Value = tempary[7];
+            myComm.Parameters["@lookTimes"].Value = infos[7];
 
             try
             {
@@ -181,8 +181,7 @@ namespace My
             // This gives the ten most viewed postings, ranked by lookTimes.
             string strSQL = "select top 10 giveJobInfoID,companyName,vocation,workPosition from giveJobInfo order by lookTimes DESC";
             DataSet mydataset = ExecuteSql4Ds(strSQL);
-            DataView mydataview = mydataset.Tables[0].DefaultView;
-            return mydataview;
+            return mydataset.Tables[0].DefaultView;
         }
         /// <summary>
         /// 获得近期发布招聘信息的公司
@@ -193,8 +192,7 @@ namespace My
             // The highest giveJobInfoID is taken as the most recently created posting.
             string strSQL = "select top 10 giveJobInfoID,companyName,vocation,workPosition from giveJobInfo order by giveJobInfoID desc";
             DataSet mydataset = ExecuteSql4Ds(strSQL);
-            DataView mydataview = mydataset.Tables[0].DefaultView;
-            return mydataview;
+            return mydataset.Tables[0].DefaultView;
         }
 
         public DataRow GetInfoDetail(string companyID)
@@ -205,8 +203,7 @@ namespace My
                 // matches nothing, and Rows[0] then throws.
                 string strSQL = "select * from giveJobInfo where giveJobInfo.companyID=" + AsNumber(companyID);
                 DataSet mydataset = ExecuteSql4Ds(strSQL);
-                DataRow row = mydataset.Tables[0].Rows[0];
-                return row;
+                return mydataset.Tables[0].Rows[0];
             }
             catch (SqlException e)
             {
@@ -237,16 +234,13 @@ namespace My
         public static DataSet SearchCompanyInfo(string Msg)
         {
             string strSQL;
-            DataSet ds;
             // Only quotes are doubled, so % and _ typed by the user still act as LIKE wildcards. A
             // null Msg gives '%%', which matches every row with a non-null value in any of these
             // columns.
             string text = Msg == null ? null : Msg.Replace("'", "''");
             // A row is returned if the text appears in any one of the four columns.
             strSQL = "select * from giveJobInfo where companyName like '%" + text + "%' or workPosition like '%" + text + "%' or workCity like '%" + text + "%' or request like '%" + text + "%' ";
-            ds = ExecuteSql4Ds(strSQL);
-
-            return ds;
+            return ExecuteSql4Ds(strSQL);
 
         }
 

@@ -42,8 +42,7 @@ namespace My
             // inherited field.
             string strSQL = "select picture from news where Id=" + newsId;
             DataSet mydataset = ExecuteSql4Ds(strSQL);
-            DataView mydataview = mydataset.Tables[0].DefaultView;
-            return mydataview;
+            return mydataset.Tables[0].DefaultView;
 
         }
 
@@ -56,8 +55,7 @@ namespace My
             // The highest Id is taken as the most recent.
             string strSQL = "select top 10 Id,title from news order by Id DESC";
             DataSet mydataset = ExecuteSql4Ds(strSQL);
-            DataView mydataview = mydataset.Tables[0].DefaultView;
-            return mydataview;
+            return mydataset.Tables[0].DefaultView;
         }
 
         /// <summary>
@@ -68,35 +66,34 @@ namespace My
         {
             string strSQL = "select top 10 Id,title from news order by hits desc";
             DataSet mydataset = ExecuteSql4Ds(strSQL);
-            DataView mydataview = mydataset.Tables[0].DefaultView;
-            return mydataview;
+            return mydataset.Tables[0].DefaultView;
         }
 
-        public void AddNews(ArrayList tempary)
+        public void AddNews(ArrayList infos)
         {
             SqlConnection myDbConnection = new SqlConnection(strConn);
             SqlCommand myComm = new SqlCommand("AddNews", myDbConnection);
             myComm.CommandType = CommandType.StoredProcedure;
             myComm.Parameters.Add(new SqlParameter("@publicDate", SqlDbType.DateTime));
-            // tempary must hold, in order, the publish date, source, title, content and picture
+            // infos must hold, in order, the publish date, source, title, content and picture
             // file name. Strings longer than the parameter sizes are not accepted as they are.
-            myComm.Parameters["@publicDate"].Value = tempary[0];
+            myComm.Parameters["@publicDate"].Value = infos[0];
 
 
             myComm.Parameters.Add(new SqlParameter("@source", SqlDbType.NVarChar, 30));
-            myComm.Parameters["@source"].Value = tempary[1];
+            myComm.Parameters["@source"].Value = infos[1];
 
 
             myComm.Parameters.Add(new SqlParameter("@title", SqlDbType.NVarChar, 100));
-            myComm.Parameters["@title"].Value = tempary[2];
+            myComm.Parameters["@title"].Value = infos[2];
 
 
             myComm.Parameters.Add(new SqlParameter("@content", SqlDbType.Text));
-            myComm.Parameters["@content"].Value = tempary[3];
+            myComm.Parameters["@content"].Value = infos[3];
 
 
             myComm.Parameters.Add(new SqlParameter("@picture", SqlDbType.NVarChar, 50));
-            myComm.Parameters["@picture"].Value = tempary[4];
+            myComm.Parameters["@picture"].Value = infos[4];
 
 
             myComm.Parameters.Add(new SqlParameter("@hits", SqlDbType.BigInt));
@@ -131,10 +128,10 @@ namespace My
                 throw new Exception("delete failed!");
             }
         }
-        public static void DeleteGroup(string names)
+        public static void DeleteGroup(string ids)
         {
             // Ids go in as quoted strings. Example: "4, 7" becomes Id in ('4','7').
-            strSQL = "Delete From news Where Id in ('" + EscapeList(names) + "')";
+            strSQL = "Delete From news Where Id in ('" + EscapeList(ids) + "')";
             try
             {
                 ExecuteSql(strSQL);
@@ -157,8 +154,7 @@ namespace My
                 myDbConnection.Open();
 
                 // The connection closes only when the caller closes the returned reader.
-                SqlDataReader dap = myComm.ExecuteReader(CommandBehavior.CloseConnection);
-                return dap;
+                return myComm.ExecuteReader(CommandBehavior.CloseConnection);
             }
             catch (SqlException e)
             {
@@ -180,8 +176,7 @@ namespace My
                 DataSet mydataset = ExecuteSql4Ds(strSQL);
                 // If no row matches, Rows[0] throws IndexOutOfRangeException, which is not a
                 // SqlException and passes through uncaught.
-                DataRow row = mydataset.Tables[0].Rows[0];
-                return row;
+                return mydataset.Tables[0].Rows[0];
             }
             catch (SqlException e)
             {
@@ -195,8 +190,7 @@ namespace My
                 // If several articles share the title, only the first returned row is used.
                 string strSQL = "select Id,title,source,publicDate,hits,content from news where title= '" + Escape(name) + "'";
                 DataSet mydataset = ExecuteSql4Ds(strSQL);
-                DataRow row = mydataset.Tables[0].Rows[0];
-                return row;
+                return mydataset.Tables[0].Rows[0];
             }
             catch (SqlException e)
             {

@@ -482,13 +482,13 @@ namespace My.Hr
             {
                 mysqlcmd.ExecuteNonQuery();
 
-                SqlDataReader mysqldap = mysqlcmd.ExecuteReader();
+                SqlDataReader reader = mysqlcmd.ExecuteReader();
                 // Only the first matching row is read. Without a match the properties are left
                 // unchanged and false is returned.
-                if (mysqldap.Read())
+                if (reader.Read())
                 {
-                    this.ID = mysqldap.GetInt32(0);
-                    this.Mail = mysqldap.GetString(3);
+                    this.ID = reader.GetInt32(0);
+                    this.Mail = reader.GetString(3);
                     
                     return true;
                 }

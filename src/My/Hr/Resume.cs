@@ -32,26 +32,25 @@ public class Resume:Base
 	}
 
 	/// <summary>
-	/// tempary order: personID, companyID, personName, companyName, CWorkPosition, PWorkPosition.
+	/// infos order: personID, companyID, personName, companyName, CWorkPosition, PWorkPosition.
 	/// </summary>
-	public static void Add(ArrayList tempary)
+	public static void Add(ArrayList infos)
 	{
-		string connString = Hr.DbBase.Base.strConn;
-		SqlConnection  conn = new SqlConnection(connString);
+		SqlConnection  conn = new SqlConnection(strConn);
 		SqlCommand cmd=new SqlCommand ("AddResume",conn);
 		cmd.CommandType=CommandType.StoredProcedure;
 		cmd.Parameters.Add(new SqlParameter("@personID",SqlDbType.Int));
-		cmd.Parameters["@personID"].Value=tempary[0];
+		cmd.Parameters["@personID"].Value=infos[0];
 		cmd.Parameters.Add(new SqlParameter("@companyID",SqlDbType.Int));
-		cmd.Parameters["@companyID"].Value=tempary[1];
+		cmd.Parameters["@companyID"].Value=infos[1];
 		cmd.Parameters.Add(new SqlParameter("@personName",SqlDbType.VarChar,50));
-		cmd.Parameters["@personName"].Value=tempary[2];
+		cmd.Parameters["@personName"].Value=infos[2];
 		cmd.Parameters.Add(new SqlParameter("@companyName",SqlDbType.VarChar,50));
-		cmd.Parameters["@companyName"].Value=tempary[3];
+		cmd.Parameters["@companyName"].Value=infos[3];
 		cmd.Parameters.Add(new SqlParameter("@CWorkPosition",SqlDbType.VarChar,50));
-		cmd.Parameters["@CWorkPosition"].Value=tempary[4];
+		cmd.Parameters["@CWorkPosition"].Value=infos[4];
 		cmd.Parameters.Add(new SqlParameter("@PWorkPosition",SqlDbType.VarChar,50));
-		cmd.Parameters["@PWorkPosition"].Value=tempary[5];
+		cmd.Parameters["@PWorkPosition"].Value=infos[5];
 
 		try
 		{
@@ -111,28 +110,28 @@ public class Resume:Base
 			}
 	}
 	/// <summary>
-	/// names is a comma-separated list of person ids; spaces and single quotes around each are
+	/// ids is a comma-separated list of person ids; spaces and single quotes around each are
 	/// stripped, e.g. "'3', 7" deletes persons 3 and 7.
 	/// </summary>
-	public static void DeleteGroup (string names)
+	public static void DeleteGroup (string ids)
 	{
 			SqlConnection conn = new SqlConnection(Hr.DbBase.Base.strConn);
 			SqlCommand cmd = new SqlCommand();
 			cmd.Connection = conn;
 			try
 			{
-				string[] ids = names.Split(',');
+				string[] items = ids.Split(',');
 				string inList = "";
-				for (int i = 0; i < ids.Length; i++)
+				for (int i = 0; i < items.Length; i++)
 				{
 					// The grid's list ends with "','", which leaves an empty last entry.
-					if (ids[i].Trim(new char[] {' ', '\''}) == "")
+					if (items[i].Trim(new char[] {' ', '\''}) == "")
 						continue;
 					string paramName = "@personID" + i.ToString();
 					cmd.Parameters.Add(new SqlParameter(paramName, SqlDbType.Int));
 					// A non-numeric entry makes Int32.Parse throw before any delete runs, so the
 					// whole group is left untouched.
-					cmd.Parameters[paramName].Value = Int32.Parse(ids[i].Trim(new char[] {' ', '\''}));
+					cmd.Parameters[paramName].Value = Int32.Parse(items[i].Trim(new char[] {' ', '\''}));
 					inList += (inList != "" ? "," : "") + paramName;
 				}
 				// Each id gets its own parameter, so the IN list is built only from parameter
