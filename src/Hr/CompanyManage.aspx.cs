@@ -5,7 +5,6 @@ using System.Web.SessionState;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using Velrolor.Components;
 
 namespace Hr
 {
@@ -83,7 +82,7 @@ namespace Hr
 
 		private void btnDelete_Click()
 		{
-			CheckBox cbox=new CheckBox();
+			CheckBox cbox;
 			System.Text.StringBuilder allID=new System.Text.StringBuilder();
 
 			int i;
@@ -111,7 +110,7 @@ namespace Hr
 
 		private void btnCheckAll_Click()
 		{
-			CheckBox cbox=new CheckBox();
+			CheckBox cbox;
 
 				int i;
 				int iCount=DataGrid1.Items.Count;

@@ -83,24 +83,24 @@ namespace Hr
 
 		private void btn_Replay_Click(object sender, System.EventArgs e)
 		{
-			My.GetJobInfo GJinfo=new My.GetJobInfo();
+			My.GetJobInfo personInfo=new My.GetJobInfo();
 			
 			try
 			{
-				DataRow mybase2=myInfo.GetMyBaseInfo(int.Parse(ViewState["companyID"].ToString()));
-				DataRow mycareer2=myInfo.GetMyCareer(int.Parse(ViewState["companyID"].ToString()));
-				DataRow mybase=GJinfo.GetMyBaseInfo(int.Parse(Session["UserId"].ToString()));
-				DataRow mycareer=GJinfo.GetMyCareer(int.Parse(Session["UserId"].ToString()));
+				DataRow companyBase=myInfo.GetMyBaseInfo(int.Parse(ViewState["companyID"].ToString()));
+				DataRow companyCareer=myInfo.GetMyCareer(int.Parse(ViewState["companyID"].ToString()));
+				DataRow personBase=personInfo.GetMyBaseInfo(int.Parse(Session["UserId"].ToString()));
+				DataRow personCareer=personInfo.GetMyCareer(int.Parse(Session["UserId"].ToString()));
 
-				ArrayList ar=new ArrayList();
-				ar.Add(int.Parse(Session["UserId"].ToString()));
-				ar.Add(int.Parse(ViewState["companyID"].ToString()));
-				ar.Add(mybase["name"].ToString());
-				ar.Add(mybase2["CompanyName"].ToString());
-				ar.Add(mycareer2["workPosition"].ToString());
-				ar.Add(mycareer["workPosition"].ToString());
+				ArrayList infos=new ArrayList();
+				infos.Add(int.Parse(Session["UserId"].ToString()));
+				infos.Add(int.Parse(ViewState["companyID"].ToString()));
+				infos.Add(personBase["name"].ToString());
+				infos.Add(companyBase["CompanyName"].ToString());
+				infos.Add(companyCareer["workPosition"].ToString());
+				infos.Add(personCareer["workPosition"].ToString());
 			
-				My.Hr.Resume.Add(ar);
+				My.Hr.Resume.Add(infos);
 				tb_Replay.Text="Success!!";
 			}
 			catch

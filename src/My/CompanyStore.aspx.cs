@@ -84,7 +84,7 @@ namespace My
 		private void btnDelete_Click()
 		{
 
-			CheckBox CheckBoxControl=new CheckBox();
+			CheckBox CheckBoxControl;
 			string sValue="";
 
 			StringBuilder sIds=new StringBuilder();
@@ -115,7 +115,7 @@ namespace My
 
 		private void btnCheckAll_Click()
 		{
-			CheckBox CheckBoxControl=new CheckBox();
+			CheckBox CheckBoxControl;
 			for (int i=0; i<DataGrid1.Items.Count; i++)
 			{
 				CheckBoxControl = (CheckBox)DataGrid1.Items[i].Cells[0].FindControl("CheckBox1");
