@@ -62,18 +62,18 @@ namespace HR
             bool lOverFlag;
             DateTime lScheduleAttendanceStart,lScheduleAttendanceEnd,lScheduleDutyStart,lScheduleDutyEnd;
             string lScheduleDate,lCardStart,lCardEnd;
-            string lWhere;
+            string lWhere,lSQL;
             clsDbCommon lDbCommon=new clsDbCommon();
 
             DataSet lScheduleDetailsDataSet;
             //读入排班数据
-            lCardStart="Select * From HR_ScheduleDetails_View Where Checked=1 And (ScheduleDate Between '"+this.dteDateF.Text.Replace("'","''")+"' And '"+this.dteDateT.Text.Replace("'","''")+"')";
+            lSQL="Select * From HR_ScheduleDetails_View Where Checked=1 And (ScheduleDate Between '"+this.dteDateF.Text.Replace("'","''")+"' And '"+this.dteDateT.Text.Replace("'","''")+"')";
             lWhere="";
             if(this.bteDepartNOF.Text!="")lWhere+=" And DepartNO>='"+this.bteDepartNOF.Text.Replace("'","''")+"'";
             if(this.bteDepartNOT.Text!="")lWhere+=" And DepartNO<='"+this.bteDepartNOT.Text.Replace("'","''")+"'";
             if(this.bteEmpNOF.Text!="")lWhere+=" And EmpNO>='"+this.bteEmpNOF.Text.Replace("'","''")+"'";
             if(this.bteEmpNOT.Text!="")lWhere+=" And EmpNO<='"+this.bteEmpNOT.Text.Replace("'","''")+"'";
-            lScheduleDetailsDataSet=lDbCommon.GetCachedDataset(lCardStart+lWhere);
+            lScheduleDetailsDataSet=lDbCommon.GetCachedDataset(lSQL+lWhere);
             if(lScheduleDetailsDataSet==null || lScheduleDetailsDataSet.Tables[0].Rows.Count<1)
             {
                 MessageBox.Show("找不到相应的排班记录！","信息提示！");
@@ -82,10 +82,10 @@ namespace HR
 
             lRecordNum=lScheduleDetailsDataSet.Tables[0].Rows.Count;
 
-            lCardStart="Delete From HR_CardResults Where (CurrentDate Between '"+this.dteDateF.Text.Replace("'","''")+"' And '"+this.dteDateT.Text.Replace("'","''")+"') And EmpID In"+
+            lSQL="Delete From HR_CardResults Where (CurrentDate Between '"+this.dteDateF.Text.Replace("'","''")+"' And '"+this.dteDateT.Text.Replace("'","''")+"') And EmpID In"+
                     "(Select A.ID From HR_Employees A Left Join HR_Departments B On A.DepartID=B.ID Where 1=1"+lWhere+")";
 
-            lDbCommon.ExecuteNonQuery(lCardStart);
+            lDbCommon.ExecuteNonQuery(lSQL);
 
             for(int i=0;i<lRecordNum;i++)
             {
@@ -116,11 +116,11 @@ namespace HR
 
                 if(lOverFlag)
                 {
-                    lWhere="Select Max(CardDateTime) CardDateTime From HR_CardRecords Where Checked=1 And EmpID= "+lEmpID+
+                    lSQL="Select Max(CardDateTime) CardDateTime From HR_CardRecords Where Checked=1 And EmpID= "+lEmpID+
                         " And CardDateTime>='"+lScheduleAttendanceStart.ToString()+"' And CardDateTime<='"+lScheduleDutyStart.AddHours(2).ToString()+
                         "';Select Min(CardDateTime) CardDateTime From HR_CardRecords Where Checked=1 And EmpID= "+lEmpID+
                         " And CardDateTime>'"+lScheduleDutyStart.AddHours(2)+"' And CardDateTime<='"+lScheduleAttendanceEnd.ToString()+"'";
-                    lCardDataSet=lDbCommon.GetCachedDataset(lWhere);
+                    lCardDataSet=lDbCommon.GetCachedDataset(lSQL);
                     if(lCardDataSet==null)continue;
 
                     if(lCardDataSet.Tables[0].Rows.Count==0 || lCardDataSet.Tables[1].Rows.Count==0)
@@ -252,11 +252,11 @@ namespace HR
                         case 5:
                             break;
                         case 6:
-                            lWhere="Select Max(CardDateTime) CardDateTime From HR_CardRecords Where Checked=1 And EmpID= "+lEmpID+
+                            lSQL="Select Max(CardDateTime) CardDateTime From HR_CardRecords Where Checked=1 And EmpID= "+lEmpID+
                                 " And CardDateTime>='"+lScheduleAttendanceStart.ToString()+"' And CardDateTime<='"+lScheduleDutyStart.AddHours(2).ToString()+
                                 "';Select Min(CardDateTime) CardDateTime From HR_CardRecords Where Checked=1 And EmpID= "+lEmpID+
                                 " And CardDateTime>'"+lScheduleDutyStart.AddHours(2)+"' And CardDateTime<='"+lScheduleAttendanceEnd.ToString()+"'";
-                            lCardDataSet=lDbCommon.GetCachedDataset(lWhere);
+                            lCardDataSet=lDbCommon.GetCachedDataset(lSQL);
                             if(lCardDataSet==null)break;
 
                             if(lCardDataSet.Tables[0].Rows.Count==0 || lCardDataSet.Tables[1].Rows.Count==0)
@@ -369,11 +369,11 @@ namespace HR
                             //双休日
                             if(lCurrentDate.DayOfWeek==DayOfWeek.Saturday || lCurrentDate.DayOfWeek==DayOfWeek.Sunday)
                             {
-                                lWhere="Select Max(CardDateTime) CardDateTime From HR_CardRecords Where Checked=1 And EmpID= "+lEmpID+
+                                lSQL="Select Max(CardDateTime) CardDateTime From HR_CardRecords Where Checked=1 And EmpID= "+lEmpID+
                                     " And CardDateTime>='"+lScheduleAttendanceStart.ToString()+"' And CardDateTime<='"+lScheduleDutyStart.AddHours(2).ToString()+
                                     "';Select Min(CardDateTime) CardDateTime From HR_CardRecords Where Checked=1 And EmpID= "+lEmpID+
                                     " And CardDateTime>'"+lScheduleDutyStart.AddHours(2)+"' And CardDateTime<='"+lScheduleAttendanceEnd.ToString()+"'";
-                                lCardDataSet=lDbCommon.GetCachedDataset(lWhere);
+                                lCardDataSet=lDbCommon.GetCachedDataset(lSQL);
                                 if(lCardDataSet==null)break;
 
                                 if(lCardDataSet.Tables[0].Rows.Count==0 || lCardDataSet.Tables[1].Rows.Count==0)
@@ -483,11 +483,11 @@ namespace HR
                             //工作日
                             else
                             {
-                                lWhere="Select Max(CardDateTime) CardDateTime From HR_CardRecords Where Checked=1 And EmpID= "+lEmpID+
+                                lSQL="Select Max(CardDateTime) CardDateTime From HR_CardRecords Where Checked=1 And EmpID= "+lEmpID+
                                     " And CardDateTime>='"+lScheduleAttendanceStart.ToString()+"' And CardDateTime<='"+lScheduleDutyStart.AddHours(2).ToString()+
                                     "';Select Min(CardDateTime) CardDateTime From HR_CardRecords Where Checked=1 And EmpID= "+lEmpID+
                                     " And CardDateTime>'"+lScheduleDutyStart.AddHours(2)+"' And CardDateTime<='"+lScheduleAttendanceEnd.ToString()+"'";
-                                lCardDataSet=lDbCommon.GetCachedDataset(lWhere);
+                                lCardDataSet=lDbCommon.GetCachedDataset(lSQL);
                                 if(lCardDataSet==null)break;
 
                                 if(lCardDataSet.Tables[0].Rows.Count==0 || lCardDataSet.Tables[1].Rows.Count==0)
@@ -604,11 +604,11 @@ namespace HR
                             }
                             break;
                         default:
-                            lWhere="Select Max(CardDateTime) CardDateTime From HR_CardRecords Where Checked=1 And EmpID= "+lEmpID+
+                            lSQL="Select Max(CardDateTime) CardDateTime From HR_CardRecords Where Checked=1 And EmpID= "+lEmpID+
                                 " And CardDateTime>='"+lScheduleAttendanceStart.ToString()+"' And CardDateTime<='"+lScheduleDutyStart.AddHours(2).ToString()+
                                 "';Select Min(CardDateTime) CardDateTime From HR_CardRecords Where Checked=1 And EmpID= "+lEmpID+
                                 " And CardDateTime>'"+lScheduleDutyStart.AddHours(2)+"' And CardDateTime<='"+lScheduleAttendanceEnd.ToString()+"'";
-                            lCardDataSet=lDbCommon.GetCachedDataset(lWhere);
+                            lCardDataSet=lDbCommon.GetCachedDataset(lSQL);
                             if(lCardDataSet==null)break;
 
                             if(lCardDataSet.Tables[0].Rows.Count==0 || lCardDataSet.Tables[1].Rows.Count==0)
@@ -720,7 +720,7 @@ namespace HR
                 else
                     lCardEnd="'"+lCardEnd+"'";
 
-                lWhere="Insert Into HR_CardResults(EmpID,CurrentDate,DutyStart,DutyEnd,Duty,GeneralHoliday1,GeneralHoliday2,NSalaryHoliday,LateTime,LeaveTime,Absent,OverTime1) Values("+
+                lSQL="Insert Into HR_CardResults(EmpID,CurrentDate,DutyStart,DutyEnd,Duty,GeneralHoliday1,GeneralHoliday2,NSalaryHoliday,LateTime,LeaveTime,Absent,OverTime1) Values("+
                     lEmpID+",'"+
                     lScheduleDate+"',"+
                     lCardStart+","+
@@ -735,7 +735,7 @@ namespace HR
                     lOverTime/60+
                     ")";
 
-                lDbCommon.ExecuteNonQuery(lWhere);
+                lDbCommon.ExecuteNonQuery(lSQL);
             }
             MessageBox.Show("核算完毕！","信息提示！");
         }
@@ -764,9 +764,9 @@ namespace HR
                     return;
                 }
                 //删已有相关月份的统计记录
-                string lWhere;
+                string lSQL;
                 clsDbCommon lDbCommon;
-                lWhere="Delete From HR_Attendances Where EmpID IN (Select A.ID From HR_Employees A Left Join HR_Departments B On A.DepartID=B.ID Where (A.EmpNO>='"+this.bteEmpNOF.Text.Trim().Replace("'","''")+"' OR '"+this.bteEmpNOF.Text.Trim().Replace("'","''")+"'='') And (A.EmpNO<='"+this.bteEmpNOT.Text.Trim().Replace("'","''")+"' OR '"+this.bteEmpNOT.Text.Trim().Replace("'","''")+"'='') And (B.DepartNO>='"+this.bteDepartNOF.Text.Trim().Replace("'","''")+"' OR '"+this.bteDepartNOF.Text.Trim().Replace("'","''")+"'='') And (B.DepartNO<='"+this.bteDepartNOT.Text.Trim().Replace("'","''")+"' OR '"+this.bteDepartNOT.Text.Trim().Replace("'","''")+"'='')) And CurrentMonth='"+lDatetimeF.ToString("yyyyMM")+"'; "+
+                lSQL="Delete From HR_Attendances Where EmpID IN (Select A.ID From HR_Employees A Left Join HR_Departments B On A.DepartID=B.ID Where (A.EmpNO>='"+this.bteEmpNOF.Text.Trim().Replace("'","''")+"' OR '"+this.bteEmpNOF.Text.Trim().Replace("'","''")+"'='') And (A.EmpNO<='"+this.bteEmpNOT.Text.Trim().Replace("'","''")+"' OR '"+this.bteEmpNOT.Text.Trim().Replace("'","''")+"'='') And (B.DepartNO>='"+this.bteDepartNOF.Text.Trim().Replace("'","''")+"' OR '"+this.bteDepartNOF.Text.Trim().Replace("'","''")+"'='') And (B.DepartNO<='"+this.bteDepartNOT.Text.Trim().Replace("'","''")+"' OR '"+this.bteDepartNOT.Text.Trim().Replace("'","''")+"'='')) And CurrentMonth='"+lDatetimeF.ToString("yyyyMM")+"'; "+
                     "insert into HR_Attendances(CurrentMonth,MaxDay,EmpID,GeneralHoliday1,GeneralHoliday2,NSalaryHoliday,SickHoliday,AbsentDay,OverTime,DutyDay,CreateBy) "+
                     "Select '"+lDatetimeF.ToString("yyyyMM")+"',"+System.DateTime.DaysInMonth(lDatetimeF.Year,lDatetimeF.Month)+
                     ",EmpID,ISNULL(SUM(GeneralHoliday1),0)/8 GeneralHoliday1,ISNULL(SUM(GeneralHoliday2),0)/8 GeneralHoliday2,ISNULL(SUM(NSalaryHoliday),0)/8 NSalaryHoliday,ISNULL(SUM(SickHoliday),0)/8 SickHoliday,ISNULL(SUM(Absent),0)/8 Absent,ISNULL(SUM(OverTime1),0) OverTime1,ISNULL(SUM(Duty),0)/8 Duty,"+
@@ -782,7 +782,7 @@ namespace HR
                     "And (DepartNO>='"+this.bteDepartNOF.Text.Trim().Replace("'","''")+"' OR '"+this.bteDepartNOF.Text.Trim().Replace("'","''")+"'='') And (DepartNO<='"+this.bteDepartNOT.Text.Trim().Replace("'","''")+"' OR '"+this.bteDepartNOT.Text.Trim().Replace("'","''")+"'='')"+
                     ") X Group By EmpID";
                 lDbCommon=new clsDbCommon();
-                lDbCommon.ExecuteNonQuery(lWhere);
+                lDbCommon.ExecuteNonQuery(lSQL);
 
             }
             catch
@@ -802,9 +802,9 @@ namespace HR
             Departments lDepartments=new Departments();
             int[] lReturnValues=lDepartments.LoadForm(false);
             if(lReturnValues==null)return;
-            string lWhere="Select DepartNO From HR_Departments Where ID="+lReturnValues[0];
+            string lSQL="Select DepartNO From HR_Departments Where ID="+lReturnValues[0];
             DbCommon.clsDbCommon lDbCommon=new DbCommon.clsDbCommon();
-            System.Data.DataSet lDataSet=lDbCommon.GetCachedDataset(lWhere);
+            System.Data.DataSet lDataSet=lDbCommon.GetCachedDataset(lSQL);
             if(lDataSet==null)return;
             if(lDataSet.Tables[0].Rows.Count==0)return;
             this.bteDepartNOF.Text=lDataSet.Tables[0].Rows[0]["DepartNO"].ToString();
@@ -815,9 +815,9 @@ namespace HR
             Departments lDepartments=new Departments();
             int[] lReturnValues=lDepartments.LoadForm(false);
             if(lReturnValues==null)return;
-            string lWhere="Select DepartNO From HR_Departments Where ID="+lReturnValues[0];
+            string lSQL="Select DepartNO From HR_Departments Where ID="+lReturnValues[0];
             DbCommon.clsDbCommon lDbCommon=new DbCommon.clsDbCommon();
-            System.Data.DataSet lDataSet=lDbCommon.GetCachedDataset(lWhere);
+            System.Data.DataSet lDataSet=lDbCommon.GetCachedDataset(lSQL);
             if(lDataSet==null)return;
             if(lDataSet.Tables[0].Rows.Count==0)return;
             this.bteDepartNOT.Text=lDataSet.Tables[0].Rows[0]["DepartNO"].ToString();
@@ -828,9 +828,9 @@ namespace HR
             SelectEmp lSelectEmp=new SelectEmp();
             int[] lReturnValues=lSelectEmp.LoadForm(false);
             if(lReturnValues==null)return;
-            string lWhere="Select EmpNO From HR_Employees Where ID="+lReturnValues[0];
+            string lSQL="Select EmpNO From HR_Employees Where ID="+lReturnValues[0];
             DbCommon.clsDbCommon lDbCommon=new DbCommon.clsDbCommon();
-            System.Data.DataSet lMyDataset=lDbCommon.GetCachedDataset(lWhere);
+            System.Data.DataSet lMyDataset=lDbCommon.GetCachedDataset(lSQL);
             if(lMyDataset==null)return;
             if(lMyDataset.Tables[0].Rows.Count==0)return;
             this.bteEmpNOF.Text=lMyDataset.Tables[0].Rows[0]["EmpNO"].ToString();
@@ -841,9 +841,9 @@ namespace HR
             SelectEmp lSelectEmp=new SelectEmp();
             int[] lReturnValues=lSelectEmp.LoadForm(false);
             if(lReturnValues==null)return;
-            string lWhere="Select EmpNO From HR_Employees Where ID="+lReturnValues[0];
+            string lSQL="Select EmpNO From HR_Employees Where ID="+lReturnValues[0];
             DbCommon.clsDbCommon lDbCommon=new DbCommon.clsDbCommon();
-            System.Data.DataSet lMyDataset=lDbCommon.GetCachedDataset(lWhere);
+            System.Data.DataSet lMyDataset=lDbCommon.GetCachedDataset(lSQL);
             if(lMyDataset==null)return;
             if(lMyDataset.Tables[0].Rows.Count==0)return;
             this.bteEmpNOT.Text=lMyDataset.Tables[0].Rows[0]["EmpNO"].ToString();
