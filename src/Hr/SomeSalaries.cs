@@ -438,12 +438,12 @@ namespace HR
 			double _needJob;
 			double _realJobSum;
 			double _overTimeWorkSum;
-			double _holiday1;
-			double _holiday2;
-			double _holiday3;
-			double _holiday4;
-			double _holiday5;
-			double _holiday6;
+			double _generalHoliday1;
+			double _generalHoliday2;
+			double _otherHoliday;
+			double _sickHoliday;
+			double _salaryHoliday;
+			double _nSalaryHoliday;
 			int _late1;
 			int _late2;
 			double _absentSum;
@@ -541,12 +541,12 @@ namespace HR
 						_needJob=System.Convert.ToDouble(_settle.Tables[0].Rows[0]["NDutyDay"]);
 						_realJobSum=System.Convert.ToDouble(_settle.Tables[0].Rows[0]["DutyDay"]);
 						_overTimeWorkSum=System.Convert.ToDouble(_settle.Tables[0].Rows[0]["OverTime"]);
-						_holiday1=System.Convert.ToDouble(_settle.Tables[0].Rows[0]["GeneralHoliday1"]);
-						_holiday2=System.Convert.ToDouble(_settle.Tables[0].Rows[0]["GeneralHoliday2"]);
-						_holiday3=System.Convert.ToDouble(_settle.Tables[0].Rows[0]["OtherHoliday"]);;
-						_holiday4=System.Convert.ToDouble(_settle.Tables[0].Rows[0]["SickHoliday"]);
-						_holiday5=System.Convert.ToDouble(_settle.Tables[0].Rows[0]["SalaryHoliday"]);
-						_holiday6=System.Convert.ToDouble(_settle.Tables[0].Rows[0]["NSalaryHoliday"]);
+						_generalHoliday1=System.Convert.ToDouble(_settle.Tables[0].Rows[0]["GeneralHoliday1"]);
+						_generalHoliday2=System.Convert.ToDouble(_settle.Tables[0].Rows[0]["GeneralHoliday2"]);
+						_otherHoliday=System.Convert.ToDouble(_settle.Tables[0].Rows[0]["OtherHoliday"]);;
+						_sickHoliday=System.Convert.ToDouble(_settle.Tables[0].Rows[0]["SickHoliday"]);
+						_salaryHoliday=System.Convert.ToDouble(_settle.Tables[0].Rows[0]["SalaryHoliday"]);
+						_nSalaryHoliday=System.Convert.ToDouble(_settle.Tables[0].Rows[0]["NSalaryHoliday"]);
 						_late1=System.Convert.ToInt16(_settle.Tables[0].Rows[0]["Late1"]);
 						_late2=System.Convert.ToInt16(_settle.Tables[0].Rows[0]["Late2"]);
 						_absentSum=System.Convert.ToDouble(_settle.Tables[0].Rows[0]["AbsentDay"]);
@@ -571,8 +571,8 @@ namespace HR
 						if (_absentSum==0)
 						{
 							//无薪假及病假在允许范围内时，计入出勤
-							if (_holiday6<=1 && _holiday4<=2 && !(_holiday6>0.5 && _holiday4>0.5) && !(_holiday6>0 && _holiday4==2))
-								_salaryAdd1=(_realJobSum+_holiday6+_holiday4)*_oned;
+							if (_nSalaryHoliday<=1 && _sickHoliday<=2 && !(_nSalaryHoliday>0.5 && _sickHoliday>0.5) && !(_nSalaryHoliday>0 && _sickHoliday==2))
+								_salaryAdd1=(_realJobSum+_nSalaryHoliday+_sickHoliday)*_oned;
 							else
 								_salaryAdd1=_realJobSum*_oned;
 						}
@@ -600,10 +600,10 @@ namespace HR
 							// one alone gives half. Sick leave of 0.5 or less with no unpaid leave
 							// keeps the full AllDuty. With AllDuty 200 and 1 sick day, the bonus
 							// is 100.
-							if (_holiday6>0.5 || _holiday4>2) _salaryAdd3=0;
-							else if (_holiday6>0 && _holiday6<=0.5 && _holiday4>0.5 && _holiday4<=2) _salaryAdd3=0;
-							else if (_holiday6>0 && _holiday6<=0.5) _salaryAdd3=_allDuty/2;
-							else if (_holiday4>0.5 && _holiday4<=2) _salaryAdd3=_allDuty/2;
+							if (_nSalaryHoliday>0.5 || _sickHoliday>2) _salaryAdd3=0;
+							else if (_nSalaryHoliday>0 && _nSalaryHoliday<=0.5 && _sickHoliday>0.5 && _sickHoliday<=2) _salaryAdd3=0;
+							else if (_nSalaryHoliday>0 && _nSalaryHoliday<=0.5) _salaryAdd3=_allDuty/2;
+							else if (_sickHoliday>0.5 && _sickHoliday<=2) _salaryAdd3=_allDuty/2;
 							else _salaryAdd3=_allDuty;
 						}
 
@@ -611,7 +611,7 @@ namespace HR
 						_salaryAdd4=GetAssess(_tmpEmpID,_currentMonth);
 						
 						//病假及无薪假合计达5天且出勤不足时，补贴按出勤折算
-						if ((_holiday4+_holiday6)>=5 && _realJobSum<_maxDay)
+						if ((_sickHoliday+_nSalaryHoliday)>=5 && _realJobSum<_maxDay)
 						{
 							// This applies when sick plus unpaid leave reaches 5 days and duty
 							// days are below MaxDay. With a station allowance of 600, MaxDay 30
