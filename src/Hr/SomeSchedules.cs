@@ -228,9 +228,9 @@ namespace HR
     return;
    }
    DbCommon.clsDbCommon clsDB = new DbCommon.clsDbCommon();
-   string strSQl;
+   string strSQL;
    string strWhere;
-   strSQl="Delete From HR_EmpSchedules Where Checked=0 And (ScheduleDate Between '"+this.dteScheduleDateF.EditValue.ToString()+"' And '"+this.dteScheduleDateT.EditValue.ToString()+"') And EmpID In (Select ID From HR_Employees ";
+   strSQL="Delete From HR_EmpSchedules Where Checked=0 And (ScheduleDate Between '"+this.dteScheduleDateF.EditValue.ToString()+"' And '"+this.dteScheduleDateT.EditValue.ToString()+"') And EmpID In (Select ID From HR_Employees ";
    strWhere=" Where 1=1";
    if(this.btnDepartNOF.Text.Trim()!="")
     strWhere+=" And DepartID>="+this.btnDepartNOF.Tag.ToString();
@@ -240,14 +240,14 @@ namespace HR
     strWhere+=" And ID>="+this.btnEmpNOF.Tag.ToString();
    if(this.btnEmpNOT.Text.Trim()!="")
     strWhere+=" And ID<="+this.btnEmpNOT.Tag.ToString();
-   strSQl=strSQl+strWhere+")";
-   clsDB.ExecuteNonQuery(strSQl);
+   strSQL=strSQL+strWhere+")";
+   clsDB.ExecuteNonQuery(strSQL);
 
    for(DateTime dt=DateTime.Parse(this.dteScheduleDateF.EditValue.ToString());dt<=DateTime.Parse(this.dteScheduleDateT.EditValue.ToString());dt=dt.AddDays(1))
     {
-     strSQl="Insert Into HR_EmpSchedules(EmpID,ScheduleDate,ScheduleID,CreateBy) (Select ID,'"+dt.ToString()+"',"+this.btnScheduleNO.Tag.ToString()+","+SystemFramework.Global.UserID+" From HR_Employees "+strWhere+" And (DimissionDate IS NULL OR DimissionDate>'"+dt.ToString()+"')"+
+     strSQL="Insert Into HR_EmpSchedules(EmpID,ScheduleDate,ScheduleID,CreateBy) (Select ID,'"+dt.ToString()+"',"+this.btnScheduleNO.Tag.ToString()+","+SystemFramework.Global.UserID+" From HR_Employees "+strWhere+" And (DimissionDate IS NULL OR DimissionDate>'"+dt.ToString()+"')"+
       " And ID Not In (Select EmpID From HR_EmpSchedules Where Checked=1 And ScheduleDate='"+dt.ToString()+"'))";
-     clsDB.ExecuteNonQuery(strSQl);
+     clsDB.ExecuteNonQuery(strSQL);
     }
    MessageBox.Show("操作完成！","信息提示");
   }
