@@ -54,7 +54,7 @@ namespace HR
 
         public bool boolGameOver = false;
 
-        public bool bool1 = false;    // to prevent the timer from running twice when there is a timeout
+        public bool boolRaceStarted = false;    // to prevent the timer from running twice when there is a timeout
 
         public int iDelayCounter = 0;
 
@@ -69,7 +69,7 @@ namespace HR
 
             HideAll();
 
-            TimerClock2();   //used to start game
+            StartClock();   //used to start game
 
             // XNA sound playback under Silverlight needs FrameworkDispatcher.Update before
             // SoundEffect is used, which is why it comes before every Play in this page.
@@ -81,8 +81,8 @@ namespace HR
 
         /// <summary>
         /// Counts the one-second ticks of the start timer and starts race 1 on the ninth, about
-        /// nine seconds after the page opens. Setting bool1 first keeps later ticks from calling
-        /// Race1 again.
+        /// nine seconds after the page opens. Setting boolRaceStarted first keeps later ticks from
+        /// calling Race1 again.
         /// </summary>
         public void delay()
         {
@@ -90,7 +90,7 @@ namespace HR
              iDelayCounter ++;
              if (iDelayCounter == 9)
                 {
-                bool1 = true;
+                boolRaceStarted = true;
                 Race1();
                 }
         
@@ -764,7 +764,7 @@ namespace HR
         /// Ticks every second for the rest of the page's life. Races after the first reuse it;
         /// boolGameOver decides whether a tick rolls.
         /// </summary>
-        public void TwoSecondTimer()
+        public void RaceTimer()
         {
             System.Windows.Threading.DispatcherTimer dispatcherTimer = new System.Windows.Threading.DispatcherTimer();
             dispatcherTimer.Interval = TimeSpan.FromSeconds(1);
@@ -784,18 +784,18 @@ namespace HR
             
         }
         /// <summary>
-        /// Startup clock: ticks once a second and drives delay until bool1 is set.
+        /// Startup clock: ticks once a second and drives delay until boolRaceStarted is set.
         /// </summary>
-        public void TimerClock2()
+        public void StartClock()
         {
             System.Windows.Threading.DispatcherTimer dispatcherTimer = new System.Windows.Threading.DispatcherTimer();
             dispatcherTimer.Interval = TimeSpan.FromSeconds(1);
-            dispatcherTimer.Tick += new EventHandler(OnTimerClock2Tick);
+            dispatcherTimer.Tick += new EventHandler(OnStartClockTick);
             dispatcherTimer.Start();
         }
-        public void OnTimerClock2Tick(object sender, System.EventArgs args)
+        public void OnStartClockTick(object sender, System.EventArgs args)
         {
-            if ( bool1 == false) delay();
+            if ( boolRaceStarted == false) delay();
         }
 
         /// <summary>
@@ -831,7 +831,7 @@ namespace HR
 
             // Only the first race creates the race timer. Starting one on every bet would stack
             // timers and roll the dice several times per second.
-            if (iRace == 1) TwoSecondTimer();
+            if (iRace == 1) RaceTimer();
         }
 
         private void rbBet2_Checked(object sender, RoutedEventArgs e)
@@ -854,7 +854,7 @@ namespace HR
 
             boolGameOver = false;
 
-            if (iRace == 1) TwoSecondTimer();
+            if (iRace == 1) RaceTimer();
         }
 
         private void rbBet3_Checked(object sender, RoutedEventArgs e)
@@ -877,7 +877,7 @@ namespace HR
 
             boolGameOver = false;
 
-            if (iRace == 1) TwoSecondTimer();
+            if (iRace == 1) RaceTimer();
         }
 
         private void rbBet4_Checked(object sender, RoutedEventArgs e)
@@ -900,7 +900,7 @@ namespace HR
 
             boolGameOver = false;
 
-            if (iRace == 1) TwoSecondTimer();
+            if (iRace == 1) RaceTimer();
         }
 
         private void rbBet5_Checked(object sender, RoutedEventArgs e)
@@ -923,7 +923,7 @@ namespace HR
 
             boolGameOver = false;
 
-            if (iRace == 1) TwoSecondTimer();
+            if (iRace == 1) RaceTimer();
         }
 
         private void rbHorse1_Checked(object sender, RoutedEventArgs e)
